@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// The base setup and per-frame toggling are used unchanged.
+/// </summary>
+public class ShopTabManager : ChildTabManagerBase {
+
+}
