@@ -431,7 +431,7 @@ public class GameManager : SingletonMonoBehaviour<GameManager> {
 		float upPer = 0;
 		foreach (ShopItemStatus item in _shopItemStatus.statusList)
 		{
-			if(SingletonMonoBehaviour<ShopItemData>.getInstance().GetShopItemType(item._itemId) == ShopItemData.ITEMTYPE.KOG
+			if(SingletonMonoBehaviour<ShopItemData>.getInstance().GetShopItemType(item._itemId) == ShopItemData.ITEMTYPE.C
                 && item._isUnlock){
 				upPer += SingletonMonoBehaviour<ShopItemData>.getInstance().GetShopItemPercent(
 				    item._itemId);
@@ -519,7 +519,7 @@ public class GameManager : SingletonMonoBehaviour<GameManager> {
 		var weaponDataList = new Dictionary<int, long>();
 		for(int i = 0; i < WEAPON_MAX_COUNT; i++){
 			ConstGameData.CONSTDATA v = 
-                ConstGameData.CONSTDATA.WP001 + i;
+                ConstGameData.CONSTDATA.BS1 + i;
 			weaponDataList.Add(i + 1, SingletonMonoBehaviour<ConstGameData>.getInstance().GetValuePower(v));
 		}
 
@@ -1601,7 +1601,7 @@ public class GameManager : SingletonMonoBehaviour<GameManager> {
 	
 	public void InitTutorialFlag()
 	{
-		for (TutorialFlag.TUTORIAL_TYPE type = TutorialFlag.TUTORIAL_TYPE.START; type < TutorialFlag.TUTORIAL_TYPE.MAX; type++)
+		for (TutorialFlag.TUTORIAL_TYPE type = TutorialFlag.TUTORIAL_TYPE.START; type < TutorialFlag.TUTORIAL_TYPE.TYPE_NUM; type++)
 		{
 			_tutorialFlag.Reset(type);
 		}

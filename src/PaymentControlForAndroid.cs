@@ -126,6 +126,7 @@ public class PaymentControlForAndroid : PaymentControlBase
 
     public void Consume(string SKU)
     {
+        SA_Singleton<AndroidInAppPurchaseManager>.Instance.Consume(SKU);
     }
 
     public override bool isConnected

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 public class PaymentSegmentManager : Singleton < PaymentSegmentManager > { 
 
-	public List<PaymentSegment> PaymentSegList; //!< 決済セグメントのリスト
+	public List<PaymentSegmentController> PaymentSegList; //!< 決済セグメントのリスト
 
     /// <summary>
     /// Updates flags.
