@@ -1,0 +1,84 @@
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>The rules the jobs rest on: numbers, constants, lottery, save data.</summary>
+public class RuleTests
+{
+	[Fact]
+	public void NumberValue_shows_digits_and_suffixes()
+	{
+		Assert.Equal("999", new NumberValue(999, 0).GetValue());
+		Assert.Equal("500", new NumberValue(5, -2).GetValue());
+		Assert.Equal("12", new NumberValue(1234, 2).GetValue());
+		Assert.Equal("1.23K", new NumberValue(1234, 0).GetValue());
+		Assert.Equal("12.34M", new NumberValue(12345678, 0).GetValue());
+		Assert.Equal("1.00T", new NumberValue(1, -12).GetValue());
+		Assert.Equal("1.00aa", new NumberValue(1, -15).GetValue());
+		Assert.Equal("0", new NumberValue(0f).GetValue());
+	}
+
+	[Fact]
+	public void NumberValue_arithmetic()
+	{
+		NumberValue sum = new NumberValue(999, 0);
+		sum.Plus(new NumberValue(1.5f));
+		Assert.Equal("1.00K", sum.GetValue());
+
+		NumberValue gold = new NumberValue(5f);
+		gold.Minus(new NumberValue(7f));
+		Assert.Equal("0", gold.GetValue());
+
+		NumberValue big = new NumberValue(999999999999999999, 0);
+		big.Multiplied(new NumberValue(999999999999999999, 0));
+		Assert.Equal(36, big.GetLength());
+		Assert.StartsWith("999.", big.GetValue());
+
+		NumberValue quotient = new NumberValue(10f);
+		quotient.Divided(new NumberValue(4f));
+		Assert.False(quotient.CompareIsLess(new NumberValue(2.5f)));
+		Assert.True(quotient.CompareIsLess(new NumberValue(2.51f)));
+
+		Assert.True(new NumberValue(999f).CompareIsLess(new NumberValue(1000f)));
+		Assert.False(new NumberValue(1.5f).CompareIsLess(new NumberValue(1.25f)));
+		Assert.False(new NumberValue(7f).CompareIsLess(new NumberValue(7f)));
+	}
+
+	[Fact]
+	public void Constants_keep_the_magnification_digits()
+	{
+		ConstGameDataObject data = ScriptableObject.CreateInstance<ConstGameDataObject>();
+		data.setData("OA2", "25");
+		data.setData("PK", "1.1");
+		data.setData("SD2", "0.123456");
+		Assert.Equal(250000, data.getData("OA2"));
+		Assert.Equal(11000, data.getData("PK"));
+		Assert.Equal(1234, data.getData("SD2"));
+	}
+
+	[Fact]
+	public void Lottery_draws_by_weight() => Sandbox.Run(() =>
+	{
+		UnityEngine.Random.InitState(7);
+		Assert.All(Enumerable.Range(0, 50), i => Assert.Equal(1, Lottery.Lot(new List<int> { 0, 5, 0 })));
+		Assert.Equal(-1, Lottery.Lot(new List<int> { 0, 0 }));
+		int first = Enumerable.Range(0, 4000).Count(i => Lottery.Lot(new List<int> { 1, 3 }) == 0);
+		Assert.InRange(first, 850, 1150);
+	});
+
+	[Fact]
+	public void Save_data_goes_through_PlayerPrefs_and_back() => Sandbox.Run(() =>
+	{
+		Application.persistentDataPath = (string)System.AppContext.GetData("save");
+		Assert.Null(SaveDataManager.Load(new BattleSystemStatus()));
+		BattleSystemStatus status = new BattleSystemStatus { _gold = new NumberValue(1234, 0), _isSeMute = true, langage = Localization.Langage.English };
+		Assert.True(SaveDataManager.Save(status));
+		PlayerPrefs.Save();
+		Assert.True(SaveDataManager.HasKey<BattleSystemStatus>());
+		BattleSystemStatus loaded = SaveDataManager.Load(new BattleSystemStatus());
+		Assert.Equal("1.23K", loaded._gold.GetValue());
+		Assert.True(loaded._isSeMute);
+		Assert.Equal(Localization.Langage.English, loaded.langage);
+	});
+}
