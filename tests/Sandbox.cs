@@ -16,7 +16,7 @@ using Xunit;
 /// </summary>
 static class Sandbox
 {
-	static readonly string[] Fresh = { "Assembly-CSharp", "UnityEngine", "Plugins", "example", "tests" };
+	static readonly string[] Fresh = { "Assembly-CSharp", "UnityEngine", "Plugins", "example", "tests", "System.Runtime.Serialization.Formatters" };
 
 	public static void Run(Action body, bool keepSave = false)
 	{
@@ -73,9 +73,12 @@ static class Play
 
 	public static void Run(float seconds) { Host.Run(seconds); }
 
+	/// <summary>Closes the open tutorials, then lets the game run on for a second.</summary>
 	public static void CloseTutorials()
 	{
-		for (int i = 0; i < 20 && Time.timeScale == 0f; i++) Do("click TutorialClose", "wait 0.1");
+		if (Time.timeScale != 0f) return;
+		for (int i = 0; i < 20 && Time.timeScale == 0f; i++) Do("click TutorialClose");
+		Run(1f);
 	}
 
 	/// <summary>Taps until the condition holds, closing tutorials on the way.</summary>
