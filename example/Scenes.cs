@@ -61,7 +61,7 @@ static class Scenes
 		managers.AddComponent<ConstGameData>();
 		managers.AddComponent<DataManager>();
 		managers.AddComponent<PaymentManager>();
-		PaymentSegmentManager paymentSegments = managers.AddComponent<PaymentSegmentManager>();
+		PaymentSegmentManager paymentSegments = Ui.Set(managers.AddComponent<PaymentSegmentManager>(), "PaymentSegList", new List<PaymentSegmentController>());
 		managers.AddComponent<CharacterManager>();
 
 		Camera main = Ui.Node("Main Camera").AddComponent<Camera>();
@@ -217,6 +217,8 @@ static class Scenes
 		Ui.Press(menu, "DebugAllAllyMaxLevel", game, "DebugGetAllAllyMaxLevel");
 		Ui.Press(menu, "DebugResetPayment", paymentSegments, "DebugResetFlags");
 
+		GameObject setting = Cover(canvas, "SettingWindow");
+		SettingViewController settings = setting.AddComponent<SettingViewController>();
 		GameObject manual = Cover(canvas, "ManualWindow");
 		ManualViewController manualWindow = Ui.Set(manual.AddComponent<ManualViewController>(), "_closeButton", Ui.Press(manual, "ManualClose"),
 			"_manualImage", Ui.Picture(manual, "ManualImage"));
@@ -227,8 +229,6 @@ static class Scenes
 		RecordViewController recordWindow = Ui.Set(record.AddComponent<RecordViewController>(), "SegmentNum", 13, "Parent", Ui.Node("List", record),
 			"PrefSegment", Assets.Prefab("UI/RecordRow"), "_closeButton", Ui.Press(record, "RecordClose"));
 
-		GameObject setting = Cover(canvas, "SettingWindow");
-		SettingViewController settings = setting.AddComponent<SettingViewController>();
 		Ui.Set(settings, "_bgmOnButton", Ui.Press(setting, "BgmOn"), "_bgmOffButton", Ui.Press(setting, "BgmOff"),
 			"_seOnButton", Ui.Press(setting, "SeOn"), "_seOffButton", Ui.Press(setting, "SeOff"),
 			"_langEngButton", Ui.Press(setting, "LangEnglish"), "_langJpButton", Ui.Press(setting, "LangJapanese"),
