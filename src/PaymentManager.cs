@@ -61,10 +61,10 @@ public class PaymentManager : SingletonMonoBehaviour<PaymentManager>
 		}
 	}
 
-	// 待ちを終えて、ショップの状態を保存する
+	// 待ちを終えて保存する（サスペンドのデータも整えてから保存する SuspendIntervalSave を使う）
 	private void EndWait()
 	{
 		SetWait(false);
-		SingletonMonoBehaviour<GameManager>.getInstance().Save();
+		SingletonMonoBehaviour<GameManager>.getInstance().SuspendIntervalSave();
 	}
 }
