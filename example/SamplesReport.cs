@@ -2,7 +2,7 @@
 // sets the status bar text, swaps a texture, and writes what came of each into a Text.
 using UnityEngine;
 
-class SamplesReport : MonoBehaviour
+public class SamplesReport : MonoBehaviour
 {
 	public GameObject placed;
 	public GameObject scaled;
