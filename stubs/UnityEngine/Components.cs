@@ -91,12 +91,10 @@ namespace UnityEngine
 		public AudioClip clip;
 		public float volume = 1f;
 		public bool loop;
-		public bool isPlaying { get; private set; }
 		/// <summary>The clip played last, by Play or PlayOneShot.</summary>
 		public AudioClip lastPlayed { get; private set; }
 
-		public void Play() { isPlaying = true; lastPlayed = clip; }
-		public void Stop() { isPlaying = false; }
+		public void Play() { lastPlayed = clip; }
 		public void PlayOneShot(AudioClip oneShot) { lastPlayed = oneShot; }
 	}
 }

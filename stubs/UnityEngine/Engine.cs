@@ -91,7 +91,6 @@ namespace UnityEngine
 		public static void Frame(float seconds)
 		{
 			Time.frameCount++;
-			Time.unscaledDeltaTime = seconds;
 			Time.deltaTime = seconds * Time.timeScale;
 			Time.time += Time.deltaTime;
 			Time.realtimeSinceStartup += seconds;
@@ -404,7 +403,6 @@ namespace UnityEngine
 	public static class Time
 	{
 		public static float deltaTime { get; internal set; }
-		public static float unscaledDeltaTime { get; internal set; }
 		public static float time { get; internal set; }
 		public static float realtimeSinceStartup { get; internal set; }
 		public static int frameCount { get; internal set; }
