@@ -10,8 +10,6 @@ public class MenuTests
 {
 	static GameManager Game { get { return GameManager.getInstance(); } }
 
-	static Button Named(string name) { return UnityEngine.Object.FindObjectsOfType<Button>().First(b => b.name == name); }
-
 	[Fact]
 	public void J9_purchases_answer_unpaid_and_restore_syncs_paid_items() => Sandbox.Run(() =>
 	{
@@ -21,7 +19,7 @@ public class MenuTests
 		Play.Do("press ShopBuy#9", "wait 0.1");
 		Assert.False(GameManager._shopItemStatus.statusList[8]._isUnlock);
 		Assert.False(PaymentManager.Instance.isPurchaseing);
-		Assert.True(Named("ShopBuy").interactable);
+		Assert.True(Play.Named("ShopBuy").interactable);
 
 		AndroidInAppPurchaseManager.Instance.inventory.AddPurchase(PaymentControlForAndroid.ITEM_KOC01.SKU);
 		Play.Do("click SettingButton", "click RestoreButton", "click SettingClose", "wait 0.1");

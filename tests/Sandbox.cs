@@ -99,5 +99,10 @@ static class Play
 		return line?.Substring(line.IndexOf(": ") + 2).TrimEnd('\r');
 	}
 
+	public static UnityEngine.UI.Button Named(string name)
+	{
+		return UnityEngine.Object.FindObjectsOfType<UnityEngine.UI.Button>().First(b => b.name == name);
+	}
+
 	public static void NoErrors() { Assert.Empty(Engine.Errors); }
 }

@@ -12,18 +12,16 @@ public class UpgradeTests
 
 	static void Gold(float amount) { GameManager._systemStatus._gold.Plus(new NumberValue(amount)); Game.UpdateStatus(); }
 
-	static Button Named(string name) { return UnityEngine.Object.FindObjectsOfType<Button>().First(b => b.name == name); }
-
 	[Fact]
 	public void J4_player_level_up_spends_gold_while_affordable() => Sandbox.Run(() =>
 	{
 		Play.Battle();
 		Play.Do("click SkillTab", "wait 0.1");
-		Assert.False(Named("PlayerLevelUp").interactable);
+		Assert.False(Play.Named("PlayerLevelUp").interactable);
 		Gold(10f);
 		Play.Run(0.1f);
 		Play.CloseTutorials();
-		Assert.True(Named("PlayerLevelUp").interactable);
+		Assert.True(Play.Named("PlayerLevelUp").interactable);
 		NumberValue power = GameManager._playerStatus._playerData._power.Clone();
 		Play.Do("click PlayerLevelUp", "wait 0.1");
 		Assert.Equal(2, GameManager._playerStatus._playerData._level);
@@ -54,7 +52,7 @@ public class UpgradeTests
 		Play.Run(1.5f);
 		Assert.True(GameManager._enemyStatus._status._currentHp.CompareIsLess(hp) || GameManager._enemyStatus._zakoCount > 1);
 		Assert.Equal("00:59", Play.Shown("Skill1/CoolDown"));
-		Assert.False(Named("Skill1").interactable);
+		Assert.False(Play.Named("Skill1").interactable);
 		Play.NoErrors();
 	});
 
@@ -215,7 +213,7 @@ public class UpgradeTests
 	{
 		Play.Battle();
 		Play.Do("click OrbTab", "wait 0.1");
-		Assert.False(Named("OrbLevelUp").interactable);
+		Assert.False(Play.Named("OrbLevelUp").interactable);
 		NumberValue tap = GameManager._playerStatus._allTapDamage.Clone();
 		GameManager._systemStatus._orb = new NumberValue(1000000f);
 		Game.UpdateStatus();
