@@ -14,6 +14,8 @@ public static class Host
 	public const float Step = 1f / 30f;
 	/// <summary>Frames keep pace with the wall clock (the game's skill timers read it); tests run them without sleeping.</summary>
 	public static bool RealTime;
+	/// <summary>Between pause and resume the app is in the background: no frame runs, only the time passes.</summary>
+	public static bool Paused { get; private set; }
 	/// <summary>Panels and blockers that keep touches from what lies under them while they are shown.</summary>
 	public static readonly List<GameObject> Covers = new List<GameObject>();
 
@@ -26,6 +28,11 @@ public static class Host
 
 	public static void Run(float seconds)
 	{
+		if (Paused)
+		{
+			if (RealTime) Thread.Sleep((int)(seconds * 1000));
+			return;
+		}
 		for (int i = 0; i < Math.Max(1, (int)Math.Round(seconds / Step)); i++)
 		{
 			Engine.Frame(Step);
@@ -62,18 +69,26 @@ public static class Host
 				break;
 			case "pause":
 			case "resume":
-				Engine.SendPause(words[0] == "pause");
+				Paused = words[0] == "pause";
+				Engine.SendPause(Paused);
 				break;
 			case "show":
 				Show(output);
 				break;
 			case "quit":
+				Quit();
 				return false;
 			default:
 				output.WriteLine("unknown command: " + words[0]);
 				break;
 		}
 		return true;
+	}
+
+	/// <summary>Leaving the game: a phone sends the pause first unless the game is already paused.</summary>
+	public static void Quit()
+	{
+		if (!Paused) Do("pause", TextWriter.Null);
 	}
 
 	static float Number(string word) { return float.Parse(word, CultureInfo.InvariantCulture); }

@@ -35,7 +35,8 @@ static class Program
 			}
 			else Host.Run(Host.Step);
 		}
-		// Unity writes PlayerPrefs to disk when the application quits.
+		// End of input leaves the game as quit does; Unity writes PlayerPrefs to disk when the application quits.
+		Host.Quit();
 		PlayerPrefs.Save();
 	}
 }

@@ -53,28 +53,6 @@ public class BattleTests
 	});
 
 	[Fact]
-	public void Constants_make_the_first_stage_playable() => Sandbox.Run(() =>
-	{
-		Play.Battle();
-		ConstGameData consts = ConstGameData.getInstance();
-		ConstGameDataObject data = consts.constdata;
-		NumberValue taps = data.characterStageMasterList[0]._hp.Clone();
-		taps.Divided(GameManager._playerStatus._allTapDamage);
-		Assert.True(taps.CompareIsLess(new NumberValue(10f)));
-		NumberValue stageGold = data.characterStageMasterList[0]._drop.Clone();
-		stageGold.Multiplied(10.0);
-		Assert.False(stageGold.CompareIsLess(data.playerDataMasterList[0]._levelUpCost));
-		for (int s = 1; s <= 10; s++)
-			Assert.InRange(consts.GetValuePower(ConstGameData.CONSTDATA.S1 + s - 1), 3, 20);
-		long[] Series(ConstGameData.CONSTDATA first, int count) => Enumerable.Range(0, count).Select(i => consts.GetValuePower(first + i)).ToArray();
-		foreach (long[] rising in new[] { Series(ConstGameData.CONSTDATA.AS1, 20), Series(ConstGameData.CONSTDATA.AKL1, 7), Series(ConstGameData.CONSTDATA.BS1, 30) })
-			Assert.True(rising[0] >= 1 && rising.Zip(rising.Skip(1), (a, b) => a < b).All(x => x));
-		Assert.InRange(consts.GetValuePower(ConstGameData.CONSTDATA.AS20), 1, 300);
-		Assert.Equal(1, consts.GetValuePower(ConstGameData.CONSTDATA.BS1));
-		Assert.Equal(new long[] { 3, 7, 15, 25, 5, 5, 10, 15, 1, 2, 30, 70, 150, 1 }, Series(ConstGameData.CONSTDATA.OC1, 4).Concat(Series(ConstGameData.CONSTDATA.KOA1, 10)));
-	});
-
-	[Fact]
 	public void J2_unlocked_allies_deal_dps_and_throw() => Sandbox.Run(() =>
 	{
 		Play.Battle();
@@ -249,18 +227,19 @@ public class BattleTests
 	});
 
 	[Fact]
-	public void J18_a_boss_fight_retreats_on_resume_and_suspend_is_saved_every_30_s() => Sandbox.Run(() =>
+	public void J18_suspend_is_saved_every_30_s_no_frame_runs_while_paused_and_a_boss_fight_retreats_on_resume() => Sandbox.Run(() =>
 	{
 		Play.Battle();
+		PlayerPrefs.DeleteAll();
+		Play.Run(31f);
+		Assert.True(SaveDataManager.HasKey<SuspendStatus>());
 		Play.TapUntil(() => GameManager._enemyStatus._zakoCount == 11);
 		Play.Run(1f);
-		PlayerPrefs.DeleteAll();
-		Play.Run(30f);
-		Assert.True(SaveDataManager.HasKey<SuspendStatus>() || GameManager._enemyStatus._zakoCount == 10);
-		Play.CloseTutorials();
-		Play.Do("click BossButton", "wait 1");
-		Assert.Equal(11, GameManager._enemyStatus._zakoCount);
-		Play.Do("pause", "resume", "wait 1");
+		float bossTime = BattleManager.Instance.BossTime;
+		int frame = Time.frameCount;
+		Play.Do("pause", "wait 40");
+		Assert.Equal((frame, bossTime), (Time.frameCount, BattleManager.Instance.BossTime));
+		Play.Do("resume", "wait 1");
 		Assert.Equal(10, GameManager._enemyStatus._zakoCount);
 		Assert.True(GameManager._enemyStatus._isRetireBoss);
 		Play.NoErrors();

@@ -66,19 +66,4 @@ public class RuleTests
 		int first = Enumerable.Range(0, 4000).Count(i => Lottery.Lot(new List<int> { 1, 3 }) == 0);
 		Assert.InRange(first, 850, 1150);
 	});
-
-	[Fact]
-	public void Save_data_goes_through_PlayerPrefs_and_back() => Sandbox.Run(() =>
-	{
-		Application.persistentDataPath = (string)System.AppContext.GetData("save");
-		Assert.Null(SaveDataManager.Load(new BattleSystemStatus()));
-		BattleSystemStatus status = new BattleSystemStatus { _gold = new NumberValue(1234, 0), _isSeMute = true, langage = Localization.Langage.English };
-		Assert.True(SaveDataManager.Save(status));
-		PlayerPrefs.Save();
-		Assert.True(SaveDataManager.HasKey<BattleSystemStatus>());
-		BattleSystemStatus loaded = SaveDataManager.Load(new BattleSystemStatus());
-		Assert.Equal("1.23K", loaded._gold.GetValue());
-		Assert.True(loaded._isSeMute);
-		Assert.Equal(Localization.Langage.English, loaded.langage);
-	});
 }

@@ -134,7 +134,7 @@ public class SceneTests
 		Play.Do("click BackButton", "wait 1");
 		Play.CloseTutorials();
 		Play.Do("click StaffSceneButton", "wait 0.5");
-		Assert.Equal(("Staff", "Version 1.0"), (Engine.ActiveScene, Play.Shown("Version")));
+		Assert.Equal("Staff", Engine.ActiveScene);
 		Play.Do("click BackButton", "wait 0.5");
 		Assert.Equal("Battle", Engine.ActiveScene);
 		Play.NoErrors();

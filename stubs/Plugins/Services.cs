@@ -101,15 +101,9 @@ static class LocalLeaderboard
 
 public enum GPConnectionState { STATE_UNCONFIGURED, STATE_CONNECTED, STATE_DISCONNECTED, STATE_CONNECTING }
 
-public class GooglePlayConnectionResult
-{
-	public bool IsSuccess = true;
-}
+public class GooglePlayConnectionResult { }
 
-public class GP_LeaderboardResult
-{
-	public bool IsSucceeded = true;
-}
+public class GP_LeaderboardResult { }
 
 public class GooglePlayConnection : SA_Singleton<GooglePlayConnection>
 {
@@ -139,10 +133,7 @@ public class GooglePlayManager : SA_Singleton<GooglePlayManager>
 	public void ShowLeaderBoardById(string leaderboardId) { LocalLeaderboard.Show(leaderboardId); }
 }
 
-public class ISN_Result
-{
-	public bool IsSucceeded = true;
-}
+public class ISN_Result { }
 
 public class GK_LeaderboardResult : ISN_Result { }
 public class ISN_LoadSetLeaderboardsInfoResult : ISN_Result { }

@@ -91,10 +91,8 @@ namespace UnityEngine
 		public AudioClip clip;
 		public float volume = 1f;
 		public bool loop;
-		/// <summary>The clip played last, by Play or PlayOneShot.</summary>
-		public AudioClip lastPlayed { get; private set; }
 
-		public void Play() { lastPlayed = clip; }
-		public void PlayOneShot(AudioClip oneShot) { lastPlayed = oneShot; }
+		public void Play() { }
+		public void PlayOneShot(AudioClip oneShot) { }
 	}
 }
