@@ -644,7 +644,7 @@ public class BattleManager : Singleton<BattleManager>
 			ShadowObject.gameObject.SetActive(true);
 
 			// モデルの大きさに合わせて影の大きさを変える
-			float scale = currentCharacterData._modelRoot.transform.localScale.y - 1.0f;
+			float scale = GetCurrentMonsterScale() - 1.0f;
 			// Bigger models get a narrower shadow: at scale 1.4 the field of view is base minus 8.
 			ShadowObject.fieldOfView = ShadowBaseFOV - scale * 20.0f;
 		}
@@ -693,7 +693,10 @@ public class BattleManager : Singleton<BattleManager>
 		GameManager.getInstance().RetireBoss();
 
 		// Modelの１つ前のステージオブジェクトを削除する
-		Destroy(currentCharacterData._modelRoot);
+		if(currentCharacterData != null)
+		{
+			Destroy(currentCharacterData._modelRoot);
+		}
 		currentCharacterData = null;
 
 		GameManager.getInstance().isTapEnable = false;

@@ -135,6 +135,12 @@ public class BossDropController : MonoBehaviour
         {
             //宝箱を抽選する
             int id = LotTreasureType();
+            if (id < 0)
+            {
+                // No type was drawn, so no chest appears this time.
+                this.isPlaying = false;
+                return;
+            }
             this.image.sprite = this.TreasureSprites[id];
             this.image.enabled = true;
             this.button.interactable = true;

@@ -5,11 +5,11 @@ public class GameCenterLB : MonoBehaviour{
 	bool submitedScore;
 	string leaderBoardId = "YOUR_GAMECENTER_LEADERBOARD_ID";
 
-	static bool IsInitialized = false;
+	bool IsInitialized = false;
 
 	/// <summary>
-	/// IsInitialized is static, so events are subscribed and Init is called once per process,
-	/// whichever instance calls first.
+	/// IsInitialized belongs to this instance, so a board made again with its scene subscribes its
+	/// own handlers; OnDestroy takes them off.
 	/// </summary>
 	public void init(){
 		if(!IsInitialized) {
@@ -67,5 +67,10 @@ public class GameCenterLB : MonoBehaviour{
 	
 	void OnAuthFinished(ISN_Result res) {
 		
+	}
+
+	void OnDestroy() {
+		GameCenterManager.OnScoreSubmitted -= OnScoreSubmitted;
+		GameCenterManager.OnAuthFinished -= OnAuthFinished;
 	}
 }

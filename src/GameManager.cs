@@ -573,8 +573,8 @@ public class GameManager : SingletonMonoBehaviour<GameManager> {
 	public void DirectAttack(NumberValue value)
 	{
 		if(!_enemyStatus._status._isDead){
-			// Death is decided before HP is subtracted, from the HP before this hit.
-			_enemyStatus._status._isDead = _enemyStatus._status._currentHp.CompareIsLess(value);
+			// Death is decided before HP is subtracted: a hit at least as large as the HP left kills.
+			_enemyStatus._status._isDead = !value.CompareIsLess(_enemyStatus._status._currentHp);
 			_enemyStatus._status._currentHp.Minus(value);
 			_enemyStatus._status._hpPercentage = _enemyStatus._status._currentHp.CalcDiv(_enemyStatus._status._maxHp);
 			

@@ -198,14 +198,14 @@ public class NumberValue {
 
     public void SetNumberValue(float value) {
         // The digit count after the "." in the float's string form sets the scale, for example 1.5
-        // gives 15 with scale 1. This depends on the culture using "." as the decimal separator.
-        var splitData = value.ToString().Split('.');
+        // gives 15 with scale 1. The invariant culture always writes "." as the decimal separator.
+        var splitData = value.ToString(System.Globalization.CultureInfo.InvariantCulture).Split('.');
         if( splitData.Length >= 2){
             // 小数点含む
             _columnCount = splitData[1].Length;
-            // The float multiply can round down, for example a stored 2.3 may come out as 22
-            // rather than 23.
-            _decimal = (ulong)((float)value *  NUM_LIST[_columnCount] );
+            // The product is rounded, as the float multiply can come out just below, for example
+            // 22.99999 for a stored 2.3.
+            _decimal = (ulong)Math.Round((float)value *  NUM_LIST[_columnCount] );
         } else {
             // 小数点含まない
             _columnCount = 0;
@@ -215,11 +215,11 @@ public class NumberValue {
     }
 
     public void SetNumberValue(double value) {
-        var splitData = value.ToString().Split('.');
+        var splitData = value.ToString(System.Globalization.CultureInfo.InvariantCulture).Split('.');
         if( splitData.Length >= 2){
             // 小数点含む
             _columnCount = splitData[1].Length;
-            _decimal = (ulong)((double)value *  NUM_LIST[_columnCount] );
+            _decimal = (ulong)Math.Round((double)value *  NUM_LIST[_columnCount] );
         } else {
             // 小数点含まない
             _columnCount = 0;
@@ -417,29 +417,34 @@ public class NumberValue {
 
     public float CalcDiv(NumberValue mother) {
 
-        ulong father = _decimal;
+        double father = _decimal;
         int F_column = _columnCount;
-        ulong mother_ = mother._decimal;
+        double mother_ = mother._decimal;
         int M_column = mother._columnCount;
 
         if(F_column > M_column) {
-            father = father / (ulong)(Math.Pow(10, F_column - M_column)); 
+            father = father / Math.Pow(10, F_column - M_column); 
             F_column = M_column;
         } else if (F_column < M_column) {
-            mother_ = mother_ / (ulong)(Math.Pow(10,M_column - F_column)); 
+            mother_ = mother_ / Math.Pow(10,M_column - F_column); 
             M_column = F_column;
         }
 
-        // Returns the ratio as a float after bringing both operands to the same scale. A mother
-        // that becomes 0 after scaling throws.
-        return (float)((decimal)father/(decimal)mother_);
+        // Returns the ratio as a float after bringing both operands to the same scale. The scaling
+        // is done in double, so a fraction is kept and not cut to 0.
+        return (float)(father/mother_);
     }
 
     public bool CompareIsLess(NumberValue value) {
 
-        ulong _decimal = this._decimal;
+        // 0 has no leading digit to count: it is less than any other value, and none is less than it.
+        if(this._decimal == 0 || value._decimal == 0) {
+            return this._decimal < value._decimal;
+        }
+
+        decimal _decimal = this._decimal;
             int _columnCount = this._columnCount;
-        ulong value__decimal = value._decimal;
+        decimal value__decimal = value._decimal;
             int value__columnCount = value._columnCount;
 
         bool isReturn;
@@ -454,14 +459,15 @@ public class NumberValue {
             // とりあえず桁数同じとき
 
             //ここでは、同じ縦位置にして比較する。
+            // The side with fewer fractional digits is scaled up, so no digit is dropped.
             if(_columnCount > value__columnCount) {
                 // 縦の大きさが食い違うので合わせる
-                _decimal = _decimal / NUM_LIST[Math.Abs(_columnCount - value__columnCount)]; 
-                _columnCount = value__columnCount;
+                value__decimal = value__decimal * NUM_LIST[Math.Abs(_columnCount - value__columnCount)]; 
+                value__columnCount = _columnCount;
             } else if (_columnCount < value__columnCount) {
                 // 縦の大きさが食い違うので合わせる
-                value__decimal = value__decimal / NUM_LIST[Math.Abs(value__columnCount - _columnCount)]; 
-                value__columnCount = _columnCount;
+                _decimal = _decimal * NUM_LIST[Math.Abs(value__columnCount - _columnCount)]; 
+                _columnCount = value__columnCount;
             }
             
             isReturn =  _decimal < value__decimal;
@@ -474,10 +480,11 @@ public class NumberValue {
     public int GetInt() {
         int intValue;
         if(_columnCount >= 0) {
-            // The int cast wraps once the value exceeds int.MaxValue.
-            intValue = (int)(_decimal / NUM_LIST[_columnCount]);
+            // The int cast wraps once the value exceeds int.MaxValue. Past the power list the
+            // value is below 1.
+            intValue = _columnCount < NUM_LIST.Count ? (int)(_decimal / NUM_LIST[_columnCount]) : 0;
         } else {
-            intValue = (int)(_decimal * NUM_LIST[-_columnCount]);
+            intValue = (int)(_decimal * (ulong)Math.Pow(10, -_columnCount));
         }
         return intValue;
     }

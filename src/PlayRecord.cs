@@ -192,17 +192,19 @@ public class PlayRecord
     /// <summary> 値を加算する </summary>
     public void AddValue(RECORD_TYPE type, int value)
     {
-        // Plus acts on the object returned by the getter. For NumberValue records that is the
-        // stored field, so the sum sticks; for int records it is a temporary copy, so nothing is
-        // kept.
-        this[type].Plus(new NumberValue(value, 0));
+        // The getter gives a temporary copy for int records, so the sum is stored back.
+        NumberValue sum = this[type];
+        sum.Plus(new NumberValue(value, 0));
+        this[type] = sum;
     }
 
     /// <summary> 値を加算する </summary>
     public void AddValue(RECORD_TYPE type, NumberValue value)
     {
-        // Same rule as the int overload: only the NumberValue records keep the added amount.
-        this[type].Plus(value);
+        // Same rule as the int overload: the sum is stored back.
+        NumberValue sum = this[type];
+        sum.Plus(value);
+        this[type] = sum;
     }
 
     public string ToString(RECORD_TYPE type)

@@ -18,14 +18,15 @@ public class TownManager : Singleton<TownManager> {
 	}
 
 	public void ResultInit () {
-		// Exceptions are swallowed. ResultInitEnd stays false if GotoTown throws, so the next
+		// Exceptions are logged. ResultInitEnd stays false if GotoTown throws, so the next
 		// Start tries again.
 		try
 		{
 			SingletonMonoBehaviour<GameManager>.getInstance().GotoTown();
 			ResultInitEnd = true;
-		}catch
+		}catch (System.Exception e)
 		{
+			Debug.LogError(e);
 		}
 	}
 }

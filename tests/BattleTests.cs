@@ -42,7 +42,7 @@ public class BattleTests
 		Assert.NotNull(Play.Shown("FlyText(Clone)/" + GameManager._enemyStatus._status._damage.GetValue()[0]));
 
 		Play.TapUntil(() => GameManager._enemyStatus._zakoCount == 2);
-		Assert.False(GameManager._systemStatus._gold.CompareIsLess(GameManager._enemyStatus._stageMaster._drop));
+		Assert.Equal(GameManager._enemyStatus._stageMaster._drop.GetValue(), GameManager._systemStatus._gold.GetValue());
 		Play.TapUntil(() => GameManager._enemyStatus._stageCount == 2);
 		Assert.Equal(1, GameManager._enemyStatus._zakoCount);
 		Play.Run(0.1f);
@@ -63,7 +63,7 @@ public class BattleTests
 		NumberValue before = GameManager._enemyStatus._status._currentHp.Clone();
 		Play.Run(1.5f);
 		Assert.True(GameManager._enemyStatus._status._currentHp.CompareIsLess(before) || GameManager._enemyStatus._zakoCount > 1);
-		Assert.False(GameManager._allyStatus._DPS.CompareIsLess(GameManager._allyStatus._allyList[0]._master._power));
+		Assert.Equal(GameManager._allyStatus._allyList[0]._master._power.GetValue(), GameManager._allyStatus._DPS.GetValue());
 		Assert.NotEmpty(UnityEngine.Object.FindObjectsOfType<AllyAttackController>());
 		Play.Run(3f);
 		Assert.NotEmpty(UnityEngine.Object.FindObjectsOfType<AllyEffectController>().Concat<Component>(UnityEngine.Object.FindObjectsOfType<AllyAttackController>()));
@@ -128,6 +128,18 @@ public class BattleTests
 		Play.Run(4f);
 		Assert.False(FlyWeaponIcon.isAlive);
 		Assert.Equal(11, GameManager._enemyStatus._stageCount);
+		Play.NoErrors();
+	});
+
+	[Fact]
+	public void J3_a_boss_whose_chest_draw_misses_drops_none() => Sandbox.Run(() =>
+	{
+		Play.Battle();
+		for (int i = 1; i <= 6; i++) ConstGameData.getInstance().constdata.setData("TB" + i, "0");
+		Play.TapUntil(() => GameManager._enemyStatus._zakoCount == 11);
+		Play.TapUntil(() => GameManager._enemyStatus._stageCount == 2);
+		Assert.False(UnityEngine.Object.FindObjectOfType<BossDropController>().isPlaying);
+		Assert.True(GameManager._systemStatus._material.CompareIsLess(new NumberValue(1f)));
 		Play.NoErrors();
 	});
 
@@ -314,6 +326,12 @@ public class BattleTests
 		string boss = GoldFor(5, 11).GetValue();
 		Assert.Equal(GameManager._enemyStatus._stageMaster._bossDrop.GetValue(), boss);
 		Assert.NotEqual(zako, boss);
+
+		At(5, 3);
+		NumberValue before = GameManager._systemStatus._gold.Clone();
+		Game.DirectAttack(GameManager._enemyStatus._status._currentHp.Clone());
+		Assert.True(GameManager._enemyStatus._status._isDead);
+		Assert.True(before.CompareIsLess(GameManager._systemStatus._gold));
 	});
 
 	/// <summary>Pauses, moves the saved pause time back by the seconds, resumes: the offline gold of that resume.</summary>

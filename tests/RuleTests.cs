@@ -46,6 +46,36 @@ public class RuleTests
 	}
 
 	[Fact]
+	public void NumberValue_keeps_fractions_in_ratios_and_comparisons()
+	{
+		Assert.Equal(10f, new NumberValue(5f).CalcDiv(new NumberValue(0.5f)));
+		Assert.True(new NumberValue(5f).CompareIsLess(new NumberValue(5.5f)));
+		Assert.False(new NumberValue(5.5f).CompareIsLess(new NumberValue(5f)));
+		Assert.True(new NumberValue(0f).CompareIsLess(new NumberValue(0.5f)));
+		Assert.False(new NumberValue(0.5f).CompareIsLess(new NumberValue(0f)));
+
+		NumberValue tiny = new NumberValue(1f);
+		tiny.Divided(new NumberValue(1, -30));
+		Assert.Equal(0, tiny.GetInt());
+
+		System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentCulture;
+		System.Globalization.CultureInfo comma = (System.Globalization.CultureInfo)System.Globalization.CultureInfo.InvariantCulture.Clone();
+		comma.NumberFormat.NumberDecimalSeparator = ",";
+		System.Globalization.CultureInfo.CurrentCulture = comma;
+		try
+		{
+			NumberValue half = new NumberValue(2.5f);
+			Assert.Equal((25UL, 1), (half._decimal, half._columnCount));
+			half = new NumberValue(2.5);
+			Assert.Equal((25UL, 1), (half._decimal, half._columnCount));
+		}
+		finally
+		{
+			System.Globalization.CultureInfo.CurrentCulture = culture;
+		}
+	}
+
+	[Fact]
 	public void Constants_keep_the_magnification_digits()
 	{
 		ConstGameDataObject data = ScriptableObject.CreateInstance<ConstGameDataObject>();
