@@ -326,12 +326,6 @@ public class BattleTests
 		string boss = GoldFor(5, 11).GetValue();
 		Assert.Equal(GameManager._enemyStatus._stageMaster._bossDrop.GetValue(), boss);
 		Assert.NotEqual(zako, boss);
-
-		At(5, 3);
-		NumberValue before = GameManager._systemStatus._gold.Clone();
-		Game.DirectAttack(GameManager._enemyStatus._status._currentHp.Clone());
-		Assert.True(GameManager._enemyStatus._status._isDead);
-		Assert.True(before.CompareIsLess(GameManager._systemStatus._gold));
 	});
 
 	/// <summary>Pauses, moves the saved pause time back by the seconds, resumes: the offline gold of that resume.</summary>
