@@ -57,9 +57,9 @@ public class AllyData : SingletonMonoBehaviour<AllyData>, IData<AllyDataMaster>
 
         for (int i = 1; i <= ALLY_MAX_COUNT; i++)
         {
-            // The AS1 to AS20 constants are read by offset from 126, so this relies on AS1 staying
-            // at position 126 of the CONSTDATA enum and AS2 to AS20 following it.
-            int id = 126 + i - 1;
+            // The AS1 to AS20 constants are read by offset from AS1, so this relies on AS2 to AS20
+            // following AS1 in the CONSTDATA enum.
+            int id = (int)ConstGameData.CONSTDATA.AS1 + i - 1;
             long v = SingletonMonoBehaviour<ConstGameData>.getInstance().GetValue((ConstGameData.CONSTDATA)id);
             // Scales the stored value down by the magnification divisor to get a key into the base
             // power table; that key must fall between 1 and 1000.

@@ -467,7 +467,7 @@ public class BattleManager : Singleton<BattleManager>
 	}
 
 	/// <summary>
-	/// Hits n times 0.2 s apart at one touch position. It stops early on a kill, or if the monster
+	/// Hits n times, interval seconds apart, at one touch position. It stops early on a kill, or if the monster
 	/// is gone or moving in again.
 	/// </summary>
 	private IEnumerator Attack(int n, float interval = 0.2f)
@@ -567,7 +567,7 @@ public class BattleManager : Singleton<BattleManager>
 			//モーション終了処理
 
 			// 停止.
-			yield return new WaitForSeconds(0.2f);
+			yield return new WaitForSeconds(interval);
 
 			if(currentCharacterData == null || IsMonsterMoving)
 			{

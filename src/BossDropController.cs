@@ -9,11 +9,11 @@ using UnityEngine;
 public class BossDropController : MonoBehaviour
 {
     /// <summary>
-    /// These are offsets into the CONSTDATA enum. Stages 1 to 10 read entries 86 to 95, and chest
-    /// types 0 to 5 read rate entries 157 to 162.
+    /// These are offsets into the CONSTDATA enum. Stages 1 to 10 read S1 to S10, and chest types 0
+    /// to 5 read the rates TB1 to TB6.
     /// </summary>
-    private const int BossTreasureReturnStartIndex = 85;
-    private const int BossTreasureRateStartIndex = 157;
+    private const int BossTreasureReturnStartIndex = (int)ConstGameData.CONSTDATA.S1 - 1;
+    private const int BossTreasureRateStartIndex = (int)ConstGameData.CONSTDATA.TB1;
 
     [SerializeField]
     private RectTransform rectTrans;

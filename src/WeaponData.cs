@@ -150,8 +150,8 @@ public class WeaponData : SingletonMonoBehaviour<WeaponData>, IData<WeaponDataMa
 
         for (int n = 0; n < 30; ++n) {
 
-            //n + 96 を CONSTDATA.CONSTDATAIdに変換する
-            ConstGameData.CONSTDATA weaponId = (ConstGameData.CONSTDATA)(96 + n);
+            //n + BS1 を CONSTDATA.CONSTDATAIdに変換する
+            ConstGameData.CONSTDATA weaponId = ConstGameData.CONSTDATA.BS1 + n;
 
             var pointData = SingletonMonoBehaviour<ConstGameData>.getInstance ().GetValue (weaponId) / magnification;
 
