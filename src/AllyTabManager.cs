@@ -8,7 +8,7 @@ public class AllyTabManager : ChildTabManagerBase {
 		for (int i = 0; i < Children.Count; i++) {
 			// A segment shows if it is active or the one before it is. The first always shows, so
 			// one locked ally past the last active one is visible.
-			Children[i].gameObject.gameObject.SetActive (Children[i].status._isActive || IsActive);
+			Children[i].gameObject.SetActive (Children[i].status._isActive || IsActive);
 			IsActive = Children[i].status._isActive;
 		}
 	}

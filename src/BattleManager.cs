@@ -402,7 +402,7 @@ public class BattleManager : Singleton<BattleManager>
 
 		// 爆発エフェクトの取得
 		GameObject tmpGO = PrefExprosionList[UnityEngine.Random.Range(0, PrefExprosionList.Count)];
-		GameObject effect = (GameObject)Instantiate(tmpGO);
+		GameObject effect = Instantiate(tmpGO);
 		effect.transform.SetParent(EffectParent);
 		effect.transform.localPosition = new Vector3(0, 2, 30);
 		effect.transform.localScale = new Vector3(1, 1, 1);
@@ -420,7 +420,7 @@ public class BattleManager : Singleton<BattleManager>
 		}
 
 		tmpGO = PrefCoinPerticleList[selectIndex];
-		GameObject effect2 = (GameObject)Instantiate(tmpGO);
+		GameObject effect2 = Instantiate(tmpGO);
 		effect2.transform.SetParent(EffectParent);
 		effect2.transform.localPosition = new Vector3(0, 0, 20);
 		effect2.transform.localScale = new Vector3(1, 1, 1);
@@ -490,8 +490,7 @@ public class BattleManager : Singleton<BattleManager>
 			AudioManager.getInstance().PlayTapSE();
 
 			// ダメージ元を計算する
-			GameManager ins = GameManager.getInstance();
-			ins.TapDamageAction(true);
+			GameManager.getInstance().TapDamageAction(true);
 
 			// エフェクトの取得
 			GameObject pref;
@@ -505,7 +504,7 @@ public class BattleManager : Singleton<BattleManager>
 			}
 
 
-			GameObject tapEffect = (GameObject)Instantiate(pref);
+			GameObject tapEffect = Instantiate(pref);
 
 			tapEffect.transform.SetParent(EffectParent);
 
@@ -786,7 +785,7 @@ public class BattleManager : Singleton<BattleManager>
 			return; // 表示対象が無ければスルー
 
 		// エフェクトの取得
-		GameObject tapEffect = (GameObject)Instantiate(PrefTapEffect);
+		GameObject tapEffect = Instantiate(PrefTapEffect);
 
 		tapEffect.transform.SetParent(EffectParent);
 
@@ -795,7 +794,7 @@ public class BattleManager : Singleton<BattleManager>
 		effectPos.y += UnityEngine.Random.Range(-1.5f, 1.5f);
 		tapEffect.transform.localPosition = effectPos;
 
-		Destroy(tapEffect.gameObject, 0.5f);
+		Destroy(tapEffect, 0.5f);
 
 		AudioManager.getInstance().PlayTapSE();
 	}

@@ -334,7 +334,7 @@ public class BossDropController : MonoBehaviour
         var startPos = gameObject.transform.localPosition;
         // The text rises 300 units straight up from the chest.
         var endPos = new Vector3(startPos.x, startPos.y + 300, startPos.z);
-        obj.transform.SetParent(this.gameObject.transform.parent.transform);
+        obj.transform.SetParent(this.transform.parent);
         rectTrans.localScale = new Vector3(1f, 1f, 1f);
         var flyText = obj.GetComponent<FlyTextControl>();
         flyText.SetType(FlyTextControl.TextType.BL);
@@ -349,7 +349,7 @@ public class BossDropController : MonoBehaviour
         var rectTrans = obj.GetComponent<RectTransform>();
         var startPos = gameObject.transform.localPosition;
         var endPos = new Vector3(startPos.x, startPos.y + 300, startPos.z);
-        obj.transform.SetParent(this.gameObject.transform.parent.transform);
+        obj.transform.SetParent(this.transform.parent);
         rectTrans.localScale = new Vector3(1f, 1f, 1f);
         var flyIcon = obj.GetComponent<FlyWeaponIcon>();
         flyIcon.Play(GameManager._weaponStatus._currentWeaponId, startPos, endPos);

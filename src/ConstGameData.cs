@@ -25,8 +25,7 @@ public class ConstGameData : SingletonMonoBehaviour<ConstGameData>
         {
             constdata = Resources.Load("Data/ConstGameData") as ConstGameDataObject;
         }
-        long val = constdata.getData(data.ToString());
-        return val;
+        return constdata.getData(data.ToString());
     }
 
     public long GetValuePower(CONSTDATA data)
@@ -36,8 +35,7 @@ public class ConstGameData : SingletonMonoBehaviour<ConstGameData>
             constdata = Resources.Load("Data/ConstGameData") as ConstGameDataObject;
         }
         // Integer division drops the fraction, so a stored value smaller than the divisor gives 0.
-        long val = constdata.getData(data.ToString()) / (long)NumberValue.NUM_LIST[SingletonMonoBehaviour<ConstGameData>.getInstance().constdata.magnification];
-        return val;
+        return constdata.getData(data.ToString()) / (long)NumberValue.NUM_LIST[SingletonMonoBehaviour<ConstGameData>.getInstance().constdata.magnification];
     }
 
     public double GetValuePowerDouble(CONSTDATA data)
@@ -46,8 +44,7 @@ public class ConstGameData : SingletonMonoBehaviour<ConstGameData>
         {
             constdata = Resources.Load("Data/ConstGameData") as ConstGameDataObject;
         }
-        double val = ((double)constdata.getData(data.ToString()) / (double)NumberValue.NUM_LIST[SingletonMonoBehaviour<ConstGameData>.getInstance().constdata.magnification]);
-        return val;
+        return (double)constdata.getData(data.ToString()) / NumberValue.NUM_LIST[SingletonMonoBehaviour<ConstGameData>.getInstance().constdata.magnification];
     }
 
     //オーブ最大レベル

@@ -233,15 +233,13 @@ public class GameManager : SingletonMonoBehaviour<GameManager> {
 		OrbStatus status = _orbStatus._orbList.First(c => c._master._orbType == orbType);
 
 		// Orb values are stored as percentages. 25 becomes 0.25 here, and 0 if the orb is locked.
-		double  orbValue = (status._isUnlock) ? status._master._orbValue * 0.01 : 0;
-		
-        return orbValue;
+        return (status._isUnlock) ? status._master._orbValue * 0.01 : 0;
     }
 
 	public float GetRawOrbValue(OrbDataMaster.ORBTYPE orbType)
 	{
 		OrbStatus status = _orbStatus._orbList.First(c => c._master._orbType == orbType);
-		return (status._isUnlock) ? (float)status._master._orbValue : (float)0;
+		return (status._isUnlock) ? status._master._orbValue : 0;
 	}
 
 	public CharacterTmp ChangeEnemy()

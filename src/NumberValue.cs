@@ -16,26 +16,26 @@ public class NumberValue {
     /// 10^19 is the largest power of ten that fits in a ulong.
     /// </summary>
     public static List<ulong> NUM_LIST = new List<ulong>() { 
-            (ulong)1,
-            (ulong)10,
-            (ulong)100,
-            (ulong)1000,
-            (ulong)10000,
-            (ulong)100000,
-            (ulong)1000000,
-            (ulong)10000000,
-            (ulong)100000000,
-            (ulong)1000000000,
-            (ulong)10000000000,
-            (ulong)100000000000,
-            (ulong)1000000000000,
-            (ulong)10000000000000,
-            (ulong)100000000000000,
-            (ulong)1000000000000000,
-            (ulong)10000000000000000,
-            (ulong)100000000000000000,
-            (ulong)1000000000000000000,
-            (ulong)10000000000000000000
+            1,
+            10,
+            100,
+            1000,
+            10000,
+            100000,
+            1000000,
+            10000000,
+            100000000,
+            1000000000,
+            10000000000,
+            100000000000,
+            1000000000000,
+            10000000000000,
+            100000000000000,
+            1000000000000000,
+            10000000000000000,
+            100000000000000000,
+            1000000000000000000,
+            10000000000000000000
         };
 
     /// <summary>
@@ -205,7 +205,7 @@ public class NumberValue {
             _columnCount = splitData[1].Length;
             // The product is rounded, as the float multiply can come out just below, for example
             // 22.99999 for a stored 2.3.
-            _decimal = (ulong)Math.Round((float)value *  NUM_LIST[_columnCount] );
+            _decimal = (ulong)Math.Round(value *  NUM_LIST[_columnCount] );
         } else {
             // 小数点含まない
             _columnCount = 0;
@@ -219,7 +219,7 @@ public class NumberValue {
         if( splitData.Length >= 2){
             // 小数点含む
             _columnCount = splitData[1].Length;
-            _decimal = (ulong)Math.Round((double)value *  NUM_LIST[_columnCount] );
+            _decimal = (ulong)Math.Round(value *  NUM_LIST[_columnCount] );
         } else {
             // 小数点含まない
             _columnCount = 0;
@@ -261,7 +261,7 @@ public class NumberValue {
             int OverFlowDigit = TotalDigit - MaxSize; // 桁数調整が必要な数
             if (MotherLength > OtherLength) {
                     // 少数側の桁数が足りないので、精度に手を出す。
-                    int BaseCutDigit = (int)Math.Min(OverFlowDigit, (MotherLength - OtherLength));
+                    int BaseCutDigit = Math.Min(OverFlowDigit, (MotherLength - OtherLength));
                     // Each digit cut from _decimal is matched by lowering _columnCount by one, so
                     // the value keeps the same scale and only loses precision.
                     this._columnCount -= BaseCutDigit;
@@ -270,7 +270,7 @@ public class NumberValue {
                     OverFlowDigit -= BaseCutDigit;                 
                     // The remaining excess is split between both operands, rounding up. For
                     // example, an excess of 3 cuts 2 digits from each.
-                    int CutDigit = (int)Math.Ceiling((float)OverFlowDigit * 0.5f);
+                    int CutDigit = (int)Math.Ceiling(OverFlowDigit * 0.5f);
 
                     this._columnCount -= CutDigit;
                     this._decimal = this._decimal / NUM_LIST[CutDigit];  
@@ -280,12 +280,12 @@ public class NumberValue {
 
             } else if (MotherLength < OtherLength) {
                     // 少数側の桁数が足りないので、精度に手を出す。
-                    int OtherCutBase = (int)Math.Min(OverFlowDigit, (OtherLength - MotherLength));
+                    int OtherCutBase = Math.Min(OverFlowDigit, (OtherLength - MotherLength));
                     _columnCount -= OtherCutBase;
                     _decimal = _decimal / NUM_LIST[OtherCutBase];
 
                     OverFlowDigit -= OtherCutBase;
-                    int CutDigit = (int)Math.Ceiling((float)OverFlowDigit * 0.5f);
+                    int CutDigit = (int)Math.Ceiling(OverFlowDigit * 0.5f);
 
                     this._columnCount -= CutDigit;
                     this._decimal = this._decimal / NUM_LIST[CutDigit];  
@@ -295,7 +295,7 @@ public class NumberValue {
 
             } else {
 
-                int CutDigit = (int)Math.Ceiling((double)OverFlowDigit * 0.5);
+                int CutDigit = (int)Math.Ceiling(OverFlowDigit * 0.5);
 
                 this._columnCount -= CutDigit;
                 this._decimal = this._decimal / NUM_LIST[CutDigit];
@@ -318,12 +318,10 @@ public class NumberValue {
         _decimal = _decimal / (ulong)value;
     }
     public void Divided(NumberValue value) {
-        NumberValue _cloneOhter = value.Clone();
-
         // Dividing by a value whose _decimal is 0 gives infinity in double arithmetic. The
         // following loop does not run for infinity.
         double @decimal = (double)_decimal / (double)value._decimal;
-        _columnCount = _columnCount - _cloneOhter._columnCount;
+        _columnCount = _columnCount - value._columnCount;
 
         int cnt = 0; 
         // The quotient is scaled up by powers of ten until it is at least 10000, so about five

@@ -82,7 +82,7 @@ public class OrbData :  SingletonMonoBehaviour<OrbData>, IData<OrbDataMaster>
 
             // On4 plus the level becomes a linear factor applied on top of the compounded cost.
             NumberValue _levelUpCost2 = new NumberValue(On4);
-            _levelUpCost2.Plus(new NumberValue((float)_orbDataMaster._level));
+            _levelUpCost2.Plus(new NumberValue(_orbDataMaster._level));
             _orbDataMaster._levelUpCost.Multiplied(_levelUpCost2);
             // A zero On4 constant is replaced by a cost of 1.
             _orbDataMaster._unlockCost = (unlock == 0 ? new NumberValue(1f) : new NumberValue(On4));

@@ -39,14 +39,14 @@ public class PlayerData : SingletonMonoBehaviour<PlayerData>, IData<PlayerDataMa
 
 
             _nextpower = playerData._power.Clone ();
-            playerData._power.Multiplied (new NumberValue((float)playerData._level));
+            playerData._power.Multiplied (new NumberValue(playerData._level));
 
             if (playerData._level <= 10)
             {
                 var _psLP = _lpk.Clone ();
                 _psLP.Multiplied (_PC1);
                 _lpk = _psLP.Clone ();
-                _psLP.Multiplied ((double)playerData._level);
+                _psLP.Multiplied (playerData._level);
 				playerData._levelUpCost = _psLP;
 
             }
@@ -56,7 +56,7 @@ public class PlayerData : SingletonMonoBehaviour<PlayerData>, IData<PlayerDataMa
                 _psLP.Multiplied (_PC2);
                 _pki = _psLP.Clone ();
                 _psLP.Multiplied (_lpk);
-				_psLP.Multiplied ((double)playerData._level);
+				_psLP.Multiplied (playerData._level);
 				playerData._levelUpCost = _psLP;
 
             }
@@ -67,7 +67,7 @@ public class PlayerData : SingletonMonoBehaviour<PlayerData>, IData<PlayerDataMa
                 _PKi = _psLP.Clone ();
                 _psLP.Multiplied (_pki);
 				_psLP.Multiplied (_lpk);
-				_psLP.Multiplied ((double)playerData._level);
+				_psLP.Multiplied (playerData._level);
 				playerData._levelUpCost = _psLP;
             }
 

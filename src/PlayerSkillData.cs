@@ -105,7 +105,7 @@ public class PlayerSkillData : SingletonMonoBehaviour<PlayerSkillData>, IData<Pl
             // KLA
             playerSkillDataMaster._unlockCost = GetSkillUnlockCost (ConstGameData.CONSTDATA.KLA);
             // ＳＡレベル × 手数料
-            playerSkillDataMaster._skillValue = (float)SA1 * (float)playerSkillDataMaster._level;
+            playerSkillDataMaster._skillValue = (float)SA1 * playerSkillDataMaster._level;
             // スキルレベルアップコスト
             playerSkillDataMaster._levelUpCost = GetSkillLevelUpCost (ConstGameData.CONSTDATA.KLA, playerSkillDataMaster._level);
             // クールタイム

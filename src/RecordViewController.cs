@@ -47,7 +47,7 @@ public class RecordViewController : BaseViewController
 				// added until SegmentNum rows exist.
 				int i = 1;
 				foreach (Transform child in Parent.transform) {
-						child.gameObject.transform.GetComponent<RecordSegmentController> ().Draw (i);
+						child.GetComponent<RecordSegmentController> ().Draw (i);
 						i++;
 				}
 				// 足りなかったら追加
@@ -57,7 +57,7 @@ public class RecordViewController : BaseViewController
 						// Scale is reset after SetParent, because parenting keeps the world scale
 						// and the row could end up scaled under the canvas.
 						obj.transform.localScale = Vector3.one;
-						obj.gameObject.transform.GetComponent<RecordSegmentController> ().Draw (i);
+						obj.GetComponent<RecordSegmentController> ().Draw (i);
 						i++;
 				}
 

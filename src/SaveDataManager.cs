@@ -41,8 +41,7 @@ public static class SaveDataManager{
 			//Deserialize
 			BinaryFormatter bf= new BinaryFormatter();
 			bf.Binder = new SaveDataBinder(typeof(T));
-			String sss = PlayerPrefs.GetString(typeof(T).Name);
-			MemoryStream stream=new MemoryStream(System.Convert.FromBase64String(sss));
+			MemoryStream stream=new MemoryStream(System.Convert.FromBase64String(PlayerPrefs.GetString(typeof(T).Name)));
 			var data = (T)bf.Deserialize(stream);
 
 			if(data == null)
