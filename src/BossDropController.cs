@@ -197,8 +197,8 @@ public class BossDropController : MonoBehaviour
             if (i == 1)
             {
                 // The KOB item bonus raises only the first chest type's chance.
-                int kobeCorrect = SingletonMonoBehaviour<GameManager>.getInstance().GetShopItemTypeValue(ShopItemData.ITEMTYPE.KOB);
-                _rate = Mathf.Clamp(_rate + kobeCorrect, 0, 100);
+                int kobCorrect = SingletonMonoBehaviour<GameManager>.getInstance().GetShopItemTypeValue(ShopItemData.ITEMTYPE.KOB);
+                _rate = Mathf.Clamp(_rate + kobCorrect, 0, 100);
             }
             int _lostRate = Mathf.Clamp(100 - _rate, 0, 100);
 

@@ -594,7 +594,7 @@ public class GameManager : SingletonMonoBehaviour<GameManager> {
 			//クリティカルフラグをタッチ時のみ反映させる
 			if(isTouch){
 				// Only real touches can crit. Automated taps always deal normal damage.
-				status._isCritical = CriticalChack();
+				status._isCritical = CriticalCheck();
 			}else{
 				status._isCritical = false;
 			}
@@ -623,7 +623,7 @@ public class GameManager : SingletonMonoBehaviour<GameManager> {
 			if(status._currentCoolDownTime > 0.0f){
 				// The cooldown is clamped between 0 and the shortened full cooldown, so a long
 				// absence cannot push it below zero.
-				status._currentCoolDownTime = Mathf.Clamp(status._currentCoolDownTime - (float)deltaTime.TotalSeconds, 0.0f, status._skillMasterData._coolTime * (1.0f - GetCoolDownShotCutPar()));
+				status._currentCoolDownTime = Mathf.Clamp(status._currentCoolDownTime - (float)deltaTime.TotalSeconds, 0.0f, status._skillMasterData._coolTime * (1.0f - GetCoolDownShortCutPar()));
 			}
 			
 			IEnumerator session = CheckSkillTime ( status );
@@ -675,7 +675,7 @@ public class GameManager : SingletonMonoBehaviour<GameManager> {
 		// When a skill is not triggered by touch, its cooldown starts right away at full length
 		// minus the D orb percentage.
 		if(!isTouch){
-			status._currentCoolDownTime = status._skillMasterData._coolTime * (1.0f - GetCoolDownShotCutPar());
+			status._currentCoolDownTime = status._skillMasterData._coolTime * (1.0f - GetCoolDownShortCutPar());
 		}
 
 		// 発動持続時間　クールダウン管理
@@ -697,7 +697,7 @@ public class GameManager : SingletonMonoBehaviour<GameManager> {
     /// オーブスキル（BTG）を使用した時の、スキルクールダウン速くしてやる処理
     /// </summary>
     /// <returns>The skill active time orb effect.</returns>
-    private float GetCoolDownShotCutPar()
+    private float GetCoolDownShortCutPar()
     {
 	    OrbStatus status = GameManager._orbStatus._orbList.First(c => c._master._orbType == OrbDataMaster.ORBTYPE.D);
         return (status._isUnlock) ? status._master._orbValue * 0.01f : 0.0f;
@@ -775,8 +775,8 @@ public class GameManager : SingletonMonoBehaviour<GameManager> {
 	/// クリティカルのチェック
 	/// スキルによるクリティカル率の増加なども考慮する！
 	/// </summary>
-	/// <returns><c>true</c>, if chack was criticaled, <c>false</c> otherwise.</returns>
-	private bool CriticalChack()
+	/// <returns><c>true</c>, if the hit is critical, <c>false</c> otherwise.</returns>
+	private bool CriticalCheck()
 	{
 		var allyValue = AllyStatusUpPar();
 		double criticalChance = allyValue [ AllySkill.SkillType.CriticalChance ];

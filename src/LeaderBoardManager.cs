@@ -10,7 +10,7 @@ public class LeaderBoardManager : MonoBehaviour {
 
 		// Every platform other than Android, including the editor, goes to Game Center.
 		if (Application.platform == RuntimePlatform.Android) {
-			playservice.Conncet();
+			playservice.Connect();
 		} else {
 			gamecenter.Connect();
 		}

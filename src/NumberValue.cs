@@ -75,7 +75,7 @@ public class NumberValue {
     /// <summary>
     /// 大きすぎる数を雑に収める
     /// </summary>
-    public void ChackAndReplace() {
+    public void CheckAndReplace() {
         // When _columnCount is positive, all stored digits are counted, so a fractional value can
         // count as longer than its integer part.
         int Length = _decimal.ToString().Length - _columnCount;
@@ -311,7 +311,7 @@ public class NumberValue {
         this._columnCount = this._columnCount + _columnCount;
 
         // 桁あふれの確認
-        ChackAndReplace();
+        CheckAndReplace();
     }
     public void Divided(int value) {
         // This only divides the digits and leaves the scale unchanged. An argument of 0 throws.
@@ -367,7 +367,7 @@ public class NumberValue {
         }
 
         // 桁あふれの確認
-        ChackAndReplace();
+        CheckAndReplace();
     }
 
     public void Minus(NumberValue value) {

@@ -16,7 +16,7 @@ public class OrbData :  SingletonMonoBehaviour<OrbData>, IData<OrbDataMaster>
 	public   List<OrbDataMaster> InitTableDataList()
 	{
         //どのorbの要素をどの順に並び変えるかを格納
-        var _resetOrbIndexDAta = new Dictionary<OrbDataMaster.ORBTYPE, ConstGameData.CONSTDATA[]>()
+        var _resetOrbIndexData = new Dictionary<OrbDataMaster.ORBTYPE, ConstGameData.CONSTDATA[]>()
     	{
     		{OrbDataMaster.ORBTYPE.A , new ConstGameData.CONSTDATA[]{ConstGameData.CONSTDATA.OA1, ConstGameData.CONSTDATA.OA2, ConstGameData.CONSTDATA.OA3, ConstGameData.CONSTDATA.OA4} },
     		{OrbDataMaster.ORBTYPE.B , new ConstGameData.CONSTDATA[]{ConstGameData.CONSTDATA.OB1, ConstGameData.CONSTDATA.OB2, ConstGameData.CONSTDATA.OB3, ConstGameData.CONSTDATA.OB4} },
@@ -32,7 +32,7 @@ public class OrbData :  SingletonMonoBehaviour<OrbData>, IData<OrbDataMaster>
         // KeyNotFoundException.
         foreach(OrbDataMaster.ORBTYPE type in Enum.GetValues(typeof(OrbDataMaster.ORBTYPE)) ){
         	if(type == OrbDataMaster.ORBTYPE.C) continue;
-        	_orbDataMasterDatalist=CommonOrbSetting(_orbDataMasterDatalist, _resetOrbIndexDAta[type][0],_resetOrbIndexDAta[type][1],_resetOrbIndexDAta[type][2],_resetOrbIndexDAta[type][3], type);
+        	_orbDataMasterDatalist=CommonOrbSetting(_orbDataMasterDatalist, _resetOrbIndexData[type][0],_resetOrbIndexData[type][1],_resetOrbIndexData[type][2],_resetOrbIndexData[type][3], type);
         }
         return _orbDataMasterDatalist;
     }

@@ -15,7 +15,7 @@ public class PlayServiceLB : MonoBehaviour {
 			GooglePlayConnection.ActionPlayerConnected += OnPlayerConnected;
 			GooglePlayConnection.ActionPlayerDisconnected += OnPlayerDisconnected;
 			GooglePlayConnection.ActionConnectionResultReceived +=	OnConnectionResult;
-			GooglePlayManager.ActionScoreSubmited += OnScoreSbumitted;
+			GooglePlayManager.ActionScoreSubmited += OnScoreSubmitted;
 			ListnersAdded = true;
 		}
 	}
@@ -25,16 +25,16 @@ public class PlayServiceLB : MonoBehaviour {
 		GooglePlayManager.Instance.ShowLeaderBoardById (LEADERBOARD_ID);
 	}
 	
-	public void Conncet()
+	public void Connect()
 	{
 		init ();
-		StartCoroutine (ConncectCoroutine());
+		StartCoroutine (ConnectCoroutine());
 	}
 		
 
 	
 
-	IEnumerator ConncectCoroutine(){
+	IEnumerator ConnectCoroutine(){
 		float timeout = 0;
 
 		if (GooglePlayConnection.State == GPConnectionState.STATE_CONNECTED) {
@@ -83,7 +83,7 @@ public class PlayServiceLB : MonoBehaviour {
 	void OnConnectionResult(GooglePlayConnectionResult result) {
 	}
 
-	void OnScoreSbumitted(GP_LeaderboardResult result) {
+	void OnScoreSubmitted(GP_LeaderboardResult result) {
 		SubmitedScore = true;
 	}
 
@@ -96,7 +96,7 @@ public class PlayServiceLB : MonoBehaviour {
 			GooglePlayConnection.ActionConnectionResultReceived -= OnConnectionResult;
 		}
 		if(!GooglePlayManager.IsDestroyed) {
-			GooglePlayManager.ActionScoreSubmited -= OnScoreSbumitted;
+			GooglePlayManager.ActionScoreSubmited -= OnScoreSubmitted;
 		}
 		
 		ListnersAdded = false;
