@@ -39,7 +39,7 @@ public class BossDropController : MonoBehaviour
     /// <summary>
     /// Taps needed per reward 1 to 5: reward 1 needs 3 taps, reward 5 needs 7.
     /// </summary>
-    private static List<int> RewordTapNum; //宝箱をたたいた回数
+    private static List<int> RewardTapNum; //宝箱をたたいた回数
 
     /// <summary>
     /// Full-path hash of the spawn state. Taps are ignored while the animator is still in it.
@@ -53,7 +53,7 @@ public class BossDropController : MonoBehaviour
     /// <summary>
     /// 宝箱が何かのデータ
     /// </summary>
-    private int Reword;
+    private int Reward;
     /// <summary>
     /// タップ中断してから残り何秒たつか
     /// </summary>
@@ -73,7 +73,7 @@ public class BossDropController : MonoBehaviour
         tapnum.Add(5);
         tapnum.Add(6);
         tapnum.Add(7);
-        RewordTapNum = tapnum;
+        RewardTapNum = tapnum;
 
         spawnHash = Animator.StringToHash("Base Layer.Spawn");
     }
@@ -129,7 +129,7 @@ public class BossDropController : MonoBehaviour
             this.image.sprite = this.TreasureSprites[id];
             this.image.enabled = true;
             this.button.interactable = true;
-            this.Reword = GameManager._bossDropTreasure._reword;
+            this.Reward = GameManager._bossDropTreasure._reword;
         }
         else
         {
@@ -146,13 +146,13 @@ public class BossDropController : MonoBehaviour
             this.button.interactable = true;
             // Lot returns a 0-based index. Adding 1 gives the reward 1 to 5 that GetTapNum and
             // TreasureEffect expect.
-            this.Reword = Lottery.Lot(RewardList[id]) + 1;
+            this.Reward = Lottery.Lot(RewardList[id]) + 1;
             // Stored so a later Play restores this same chest.
             GameManager._bossDropTreasure._boxType = id;
-            GameManager._bossDropTreasure._reword = Reword;
+            GameManager._bossDropTreasure._reword = Reward;
         }
 
-        this.TapNum = GetTapNum(this.Reword);
+        this.TapNum = GetTapNum(this.Reward);
         this.Timeleft = 0.0f;
         this.animator.enabled = true;
         // Rebind resets the animator so Spawn always plays from its start.
@@ -161,7 +161,7 @@ public class BossDropController : MonoBehaviour
     }
 
     // 宝箱が消えるまでのTAP回数
-    int GetTapNum(int reword)
+    int GetTapNum(int reward)
     {
         // 課金アイテムで設定
         if (SingletonMonoBehaviour<GameManager>.Instance.GetShopItemTypeValue(ShopItemData.ITEMTYPE.KOE) > 0)
@@ -170,7 +170,7 @@ public class BossDropController : MonoBehaviour
             return 1;
         }
 
-        return RewordTapNum[reword - 1];
+        return RewardTapNum[reward - 1];
     }
 
     private int LotTreasureType()
@@ -290,17 +290,17 @@ public class BossDropController : MonoBehaviour
         // Comparing the weapon id before and after the reward shows whether the chest granted a
         // new weapon.
         int prevWeaponId = GameManager._weaponStatus._currentWeaponId;
-        NumberValue power = SingletonMonoBehaviour<GameManager>.getInstance().GetBossTreasureBox(Reword, false);
+        NumberValue power = SingletonMonoBehaviour<GameManager>.getInstance().GetBossTreasureBox(Reward, false);
         int currentWeaponId = GameManager._weaponStatus._currentWeaponId;
 
         // Particle choice: rewards 1 and 2 use entry 0, reward 3 uses entry 1, rewards 4 and 5 use
         // entry 2.
         int _i = 0;
-        if (this.Reword >= 3)
+        if (this.Reward >= 3)
         {
             _i = 1;
         }
-        if (this.Reword >= 4)
+        if (this.Reward >= 4)
         {
             _i = 2;
         }

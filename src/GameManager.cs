@@ -56,7 +56,7 @@ public class GameManager : SingletonMonoBehaviour<GameManager> {
 	/**オーブステータス*/
 	public static BattleOrbStatus _orbStatus = new BattleOrbStatus();
 	/**町報酬ステータス*/
-	public static TownReward _townReword = new TownReward();
+	public static TownReward _townReward = new TownReward();
 	/**ショップステータス*/
 	public static BattleShopItemStatus _shopItemStatus = new BattleShopItemStatus();
 	/**サスペンドステータス*/
@@ -1352,13 +1352,13 @@ public class GameManager : SingletonMonoBehaviour<GameManager> {
 					// Offline gold = seconds × ally DPS ÷ normal enemy HP × drop × GS. It counts
 					// how many normal enemies the allies would have killed and pays each drop. For
 					// example, 3600 s at 10 DPS against 100 HP is 360 kills.
-					NumberValue resultTapDamageToValue = new NumberValue(seconds);
-                    resultTapDamageToValue.Multiplied(GetAllyAttackDamage());
-                    resultTapDamageToValue.Divided(_enemyStatus._stageMaster._hp);
-                    resultTapDamageToValue.Multiplied(_enemyStatus._stageMaster._drop);
-					resultTapDamageToValue.Multiplied(new NumberValue(ConstGameData.CONSTDATA.GS));
-					_suspendStatus._suspendGold.Plus(resultTapDamageToValue);
-					Debug.Log("サスペンドゴールド総合 : " + _suspendStatus._suspendGold.GetValue() + " 今回 : " + resultTapDamageToValue.GetValue());
+					NumberValue offlineGold = new NumberValue(seconds);
+                    offlineGold.Multiplied(GetAllyAttackDamage());
+                    offlineGold.Divided(_enemyStatus._stageMaster._hp);
+                    offlineGold.Multiplied(_enemyStatus._stageMaster._drop);
+					offlineGold.Multiplied(new NumberValue(ConstGameData.CONSTDATA.GS));
+					_suspendStatus._suspendGold.Plus(offlineGold);
+					Debug.Log("サスペンドゴールド総合 : " + _suspendStatus._suspendGold.GetValue() + " 今回 : " + offlineGold.GetValue());
 					// The collect flag is set only once the stored total reaches at least 1, so
 					// fractions of a coin stay stored until they add up.
 					_suspendStatus._isSuspendGoldGet = !_suspendStatus._suspendGold.CompareIsLess(new NumberValue(1f));
@@ -1607,41 +1607,41 @@ public class GameManager : SingletonMonoBehaviour<GameManager> {
 
     public void GotoTown()
     {
-		_townReword.allyMonsterCount = _allyStatus._allyList.Count(c => c._isUnlock == true);
-        _townReword.allyMonsterMedal = new NumberValue(ConstGameData.CONSTDATA.MA1);
+		_townReward.allyMonsterCount = _allyStatus._allyList.Count(c => c._isUnlock == true);
+        _townReward.allyMonsterMedal = new NumberValue(ConstGameData.CONSTDATA.MA1);
         // Each medal part is base^n × n, where n is the ally count, stage ÷ 10 or the weapon id.
         // Stages below 10 give a power of 0 and a factor of 0.
-        _townReword.allyMonsterMedal.Power(_townReword.allyMonsterCount);
-        _townReword.allyMonsterMedal.Multiplied(_townReword.allyMonsterCount);
-        _townReword.stageCount = _enemyStatus._stageCount;
-        _townReword.stageMedal = new NumberValue(ConstGameData.CONSTDATA.MB1);
-		_townReword.stageMedal.Power(_townReword.stageCount / 10);
-		_townReword.stageMedal.Multiplied(_townReword.stageCount / 10);
-        _townReword.weaponCount = _weaponStatus._currentWeaponId;
-        _townReword.weaponMedal = new NumberValue(ConstGameData.CONSTDATA.MC1);
-        _townReword.weaponMedal.Power(_townReword.weaponCount);
-        _townReword.weaponMedal.Multiplied(_townReword.weaponCount);
-        _townReword.getGold = _systemStatus._gold.GetValue();
+        _townReward.allyMonsterMedal.Power(_townReward.allyMonsterCount);
+        _townReward.allyMonsterMedal.Multiplied(_townReward.allyMonsterCount);
+        _townReward.stageCount = _enemyStatus._stageCount;
+        _townReward.stageMedal = new NumberValue(ConstGameData.CONSTDATA.MB1);
+		_townReward.stageMedal.Power(_townReward.stageCount / 10);
+		_townReward.stageMedal.Multiplied(_townReward.stageCount / 10);
+        _townReward.weaponCount = _weaponStatus._currentWeaponId;
+        _townReward.weaponMedal = new NumberValue(ConstGameData.CONSTDATA.MC1);
+        _townReward.weaponMedal.Power(_townReward.weaponCount);
+        _townReward.weaponMedal.Multiplied(_townReward.weaponCount);
+        _townReward.getGold = _systemStatus._gold.GetValue();
         // Gold digits beyond four add medal bonus. Gold with 4 or fewer digits contributes 0
         // before the constant is added.
-        _townReword.getGoldMedal = new NumberValue((float)Mathf.Max(0, _systemStatus._gold.GetLength() - 4));
-        _townReword.getGoldMedal.Multiplied(new NumberValue(ConstGameData.CONSTDATA.MD1));
-            _townReword.getGoldMedal.Plus(new NumberValue(1000, 3));
-		_townReword.totalMedal = new NumberValue();
-		_townReword.totalMedal.Plus(_townReword.allyMonsterMedal);
-		_townReword.totalMedal.Plus(_townReword.stageMedal);
-		_townReword.totalMedal.Plus(_townReword.weaponMedal);
-        _townReword.totalMedal.Multiplied(_townReword.getGoldMedal);
+        _townReward.getGoldMedal = new NumberValue((float)Mathf.Max(0, _systemStatus._gold.GetLength() - 4));
+        _townReward.getGoldMedal.Multiplied(new NumberValue(ConstGameData.CONSTDATA.MD1));
+            _townReward.getGoldMedal.Plus(new NumberValue(1000, 3));
+		_townReward.totalMedal = new NumberValue();
+		_townReward.totalMedal.Plus(_townReward.allyMonsterMedal);
+		_townReward.totalMedal.Plus(_townReward.stageMedal);
+		_townReward.totalMedal.Plus(_townReward.weaponMedal);
+        _townReward.totalMedal.Multiplied(_townReward.getGoldMedal);
 
         //オーブのドロップ率UP分を取り出す
-        int day = SingletonMonoBehaviour<GameManager>.getInstance().GetShopItemTypeValue(ShopItemData.ITEMTYPE.KOD);
+        int orbUpPer = SingletonMonoBehaviour<GameManager>.getInstance().GetShopItemTypeValue(ShopItemData.ITEMTYPE.KOD);
 
         // Shop value KOD is a percentage bonus. 20 multiplies the medals by 1.2.
-        _townReword.totalMedal.Multiplied((100 + day) / 100.0);
+        _townReward.totalMedal.Multiplied((100 + orbUpPer) / 100.0);
 
-        _systemStatus._orb.Plus(_townReword.totalMedal);
+        _systemStatus._orb.Plus(_townReward.totalMedal);
         _playRecord.UpdateValue(PlayRecord.RECORD_TYPE.MAX_MEDAL, GameManager._systemStatus._orb);
-        _playRecord.AddValue(PlayRecord.RECORD_TYPE.TOTAL_MEDAL, _townReword.totalMedal);
+        _playRecord.AddValue(PlayRecord.RECORD_TYPE.TOTAL_MEDAL, _townReward.totalMedal);
 		// Returning to town keeps medals, orbs, shop items and which weapons are owned. Gold,
 		// material, level, stage, skills and allies are reset.
 		_systemStatus._gold = new NumberValue();
@@ -1834,11 +1834,11 @@ public class GameManager : SingletonMonoBehaviour<GameManager> {
                 for(int i = 0; i < 7; i++){
                     if(!status._unlockAbilityList[i]){
                         ConstGameData.CONSTDATA data = (ConstGameData.CONSTDATA)System.Enum.Parse(typeof(ConstGameData.CONSTDATA), ("AKL"+(i+1)));
-						long maxLevelInAllyMax 
+						long abilityUnlockLevel 
 						= SingletonMonoBehaviour<ConstGameData>.getInstance().GetValuePower(data);
                         // An ability becomes purchasable when the level equals AKL(i+1) exactly.
                         // Below that, the button offers a level-up.
-                        if(maxLevelInAllyMax == status._master._level){
+                        if(abilityUnlockLevel == status._master._level){
                             status._buttonText = string.Format("{0}\n{1} GP", Localization.Get("Get_Ability_Text"), status._master._unlockAbilityCost[i].GetValue());
                             status._isAbilityUnlock = false;
                             status._isStrength = !userGold.CompareIsLess(status._master._unlockAbilityCost[i]);

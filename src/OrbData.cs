@@ -38,15 +38,15 @@ public class OrbData :  SingletonMonoBehaviour<OrbData>, IData<OrbDataMaster>
     }
      
       
-    private List<OrbDataMaster> CommonOrbSetting(List<OrbDataMaster> _playerSkillDataList, ConstGameData.CONSTDATA On1,ConstGameData.CONSTDATA On2,ConstGameData.CONSTDATA On3,ConstGameData.CONSTDATA On4, OrbDataMaster.ORBTYPE OrbType)
+    private List<OrbDataMaster> CommonOrbSetting(List<OrbDataMaster> _orbDataMasterDatalist, ConstGameData.CONSTDATA On1,ConstGameData.CONSTDATA On2,ConstGameData.CONSTDATA On3,ConstGameData.CONSTDATA On4, OrbDataMaster.ORBTYPE OrbType)
     {
         int _index = 1;
 
-        if (_playerSkillDataList.Count > 0)
+        if (_orbDataMasterDatalist.Count > 0)
         {
             // Continues numbering from the highest index so far, which keeps indices unique across
             // types.
-            _index = _playerSkillDataList.Max(c => c._index) + 1;
+            _index = _orbDataMasterDatalist.Max(c => c._index) + 1;
   
         }
         long orbBaseUP = ConstGameData.getInstance().GetValue(On1);
@@ -88,10 +88,10 @@ public class OrbData :  SingletonMonoBehaviour<OrbData>, IData<OrbDataMaster>
             _orbDataMaster._unlockCost = (unlock == 0 ? new NumberValue(1f) : new NumberValue(On4));
 
 
-            _playerSkillDataList.Add(_orbDataMaster);
+            _orbDataMasterDatalist.Add(_orbDataMaster);
         }
 
-        return _playerSkillDataList;
+        return _orbDataMasterDatalist;
 
 
     }

@@ -48,7 +48,7 @@ public class ResultSegmentController : ResultStateBase
 				// Any failure reading the reward shows a placeholder instead of ending the
 				// coroutine.
 				try {
-						TownReward town = GameManager._townReword;
+						TownReward town = GameManager._townReward;
 						string rNum;
 						switch (rType) {
 						case ResultType.ALLY:

@@ -32,7 +32,7 @@ public class SceneTests
 		Play.Do("wait 5");
 		Assert.Equal(4, Medals().Length);
 		Play.Do("tap", "wait 1.5");
-		Assert.Equal(new[] { "x 0", "x " + GameManager._townReword.getGold, "x 1", "x 1", "MEDAL = 1" }, Medals());
+		Assert.Equal(new[] { "x 0", "x " + GameManager._townReward.getGold, "x 1", "x 1", "MEDAL = 1" }, Medals());
 		Assert.Equal(0, GameManager._enemyStatus._zakoCount == 1 ? 0 : GameManager._enemyStatus._zakoCount);
 
 		Play.Do("click BattleButton", "wait 1.5");
@@ -57,7 +57,7 @@ public class SceneTests
 
 		string gold = GameManager._systemStatus._gold.GetValue();
 		Game.GotoTown();
-		TownReward town = GameManager._townReword;
+		TownReward town = GameManager._townReward;
 		Assert.Equal((3, 35, 4, gold), (town.allyMonsterCount, town.stageCount, town.weaponCount, town.getGold));
 		// Each part adds to a total that starts at a whole 0, so its fraction is dropped.
 		double expected = (Math.Floor(Math.Pow(1.1, 3) * 3) + Math.Floor(Math.Pow(1.2, 3) * 3) + Math.Floor(Math.Pow(1.1, 4) * 4)) * 1.2 * 1.3;
