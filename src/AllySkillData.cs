@@ -11,14 +11,14 @@ public class AllySkillData : SingletonMonoBehaviour<AllySkillData>, IData<AllySk
         int index = 1;
         var masterList = new List<AllySkillMaster>();
         var _csvData = ImportData();
-        foreach(var i in _csvData)
+        foreach(var line in _csvData)
         {
             AllySkillMaster master = new AllySkillMaster();
-            string[] num = i.Split(',');
+            string[] values = line.Split(',');
             master._index = index++;
 
-            int row = 0;
-            master._allyId = int.Parse(num[row++]);
+            int column = 0;
+            master._allyId = int.Parse(values[column++]);
             master._skillList = new List<AllySkill>();
             // Each line must have the ally id followed by exactly seven pairs of skill type and
             // value, or the parse throws out of range.
@@ -30,10 +30,10 @@ public class AllySkillData : SingletonMonoBehaviour<AllySkillData>, IData<AllySk
                 allySkill._unlockLevel = (int)SingletonMonoBehaviour<ConstGameData>.getInstance().GetValuePower(cons);
                 // Names must match SkillType exactly; Enum.Parse is case-sensitive here and throws
                 // on an unknown name.
-                allySkill._skillType = (AllySkill.SkillType)System.Enum.Parse (typeof(AllySkill.SkillType), num[row++]);
+                allySkill._skillType = (AllySkill.SkillType)System.Enum.Parse (typeof(AllySkill.SkillType), values[column++]);
                 // double.Parse uses the current culture, so a culture that uses a comma as the
                 // decimal mark could misread decimal values.
-                allySkill._skillPar = double.Parse(num[row++]);
+                allySkill._skillPar = double.Parse(values[column++]);
                 master._skillList.Add(allySkill);
             }
             masterList.Add(master);
@@ -75,22 +75,22 @@ public class AllySkillData : SingletonMonoBehaviour<AllySkillData>, IData<AllySk
         int index = 1;
         var masterList = new List<AllySkillMaster>();
         var _csvData = csv.Split('\n');
-        foreach (var i in _csvData)
+        foreach (var line in _csvData)
         {
             AllySkillMaster master = new AllySkillMaster();
-            string[] num = i.Split(',');
+            string[] values = line.Split(',');
             master._index = index++;
 
-            int row = 0;
-            master._allyId = int.Parse(num[row++]);
+            int column = 0;
+            master._allyId = int.Parse(values[column++]);
             master._skillList = new List<AllySkill>();
             for (int j = 0; j < 7; j++)
             {
                 AllySkill allySkill = new AllySkill();
                 ConstGameData.CONSTDATA cons = ConstGameData.CONSTDATA.AKL1 + j;
                 allySkill._unlockLevel = (int)SingletonMonoBehaviour<ConstGameData>.getInstance().GetValuePower(cons);
-                allySkill._skillType = (AllySkill.SkillType)System.Enum.Parse(typeof(AllySkill.SkillType), num[row++]);
-                allySkill._skillPar = double.Parse(num[row++]);
+                allySkill._skillType = (AllySkill.SkillType)System.Enum.Parse(typeof(AllySkill.SkillType), values[column++]);
+                allySkill._skillPar = double.Parse(values[column++]);
                 master._skillList.Add(allySkill);
 
                 DebugReadFile._instance.DebugMessage("OK Import");

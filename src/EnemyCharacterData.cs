@@ -19,20 +19,20 @@ public class EnemyCharacterData : SingletonMonoBehaviour<EnemyCharacterData>, ID
 
         NumberValue commonCost = new NumberValue(COST);
 
-        NumberValue showkey1 = new NumberValue(ZH1);
-        NumberValue showkey2 = new NumberValue(ZH2);
-        NumberValue showkey3 = new NumberValue(ZH3);
-        NumberValue showkey4 = new NumberValue(ZH4);
+        NumberValue hpRate1 = new NumberValue(ZH1);
+        NumberValue hpRate2 = new NumberValue(ZH2);
+        NumberValue hpRate3 = new NumberValue(ZH3);
+        NumberValue hpRate4 = new NumberValue(ZH4);
 
-        NumberValue showk1 = showkey1.Clone();
-        showk1.Power(100);
-        showk1.Multiplied(commonCost);
-        NumberValue showk2 = showkey2.Clone();
-        showk2.Power(100);
-        showk2.Multiplied(showk1);
-        NumberValue showk3 = showkey3.Clone();
-        showk3.Power(100);
-        showk3.Multiplied(showk2);
+        NumberValue hpStage100 = hpRate1.Clone();
+        hpStage100.Power(100);
+        hpStage100.Multiplied(commonCost);
+        NumberValue hpStage200 = hpRate2.Clone();
+        hpStage200.Power(100);
+        hpStage200.Multiplied(hpStage100);
+        NumberValue hpStage300 = hpRate3.Clone();
+        hpStage300.Power(100);
+        hpStage300.Multiplied(hpStage200);
 
         for (int i = 1; i <= 999; i++)
         {
@@ -41,31 +41,31 @@ public class EnemyCharacterData : SingletonMonoBehaviour<EnemyCharacterData>, ID
 
             if (master._stage <= 100)
             {
-                // ( showkey1の(ステージ数)乗 * 共通コスト)
-                master._hp = showkey1.Clone();
+                // ( hpRate1の(ステージ数)乗 * 共通コスト)
+                master._hp = hpRate1.Clone();
                 master._hp.Power(master._stage);
                 master._hp.Multiplied(commonCost);
             }
             else if (master._stage <= 200)
             {
-                // ( showkey2の(ステージ数-100)乗 * showkey1の100乗 * 共通コスト)
-                master._hp = showkey2.Clone();
+                // ( hpRate2の(ステージ数-100)乗 * hpRate1の100乗 * 共通コスト)
+                master._hp = hpRate2.Clone();
                 master._hp.Power(master._stage - 100);
-                master._hp.Multiplied(showk1);
+                master._hp.Multiplied(hpStage100);
             }
             else if (master._stage <= 300)
             {
-                // ( showkey3の(ステージ数-200)乗 * showkey2の100乗 * showkey1の100乗 * 共通コスト)
-                master._hp = showkey3.Clone();
+                // ( hpRate3の(ステージ数-200)乗 * hpRate2の100乗 * hpRate1の100乗 * 共通コスト)
+                master._hp = hpRate3.Clone();
                 master._hp.Power(master._stage - 200);
-                master._hp.Multiplied(showk2);
+                master._hp.Multiplied(hpStage200);
             }
             else
             {
-                // ( showkey4の(ステージ数-300)乗 * showkey3の100乗 * showkey2の100乗 * showkey1の100乗 * 共通コスト)
-                master._hp = showkey4.Clone();
+                // ( hpRate4の(ステージ数-300)乗 * hpRate3の100乗 * hpRate2の100乗 * hpRate1の100乗 * 共通コスト)
+                master._hp = hpRate4.Clone();
                 master._hp.Power(master._stage - 300);
-                master._hp.Multiplied(showk3);
+                master._hp.Multiplied(hpStage300);
             }
             list.Add(master);
         }

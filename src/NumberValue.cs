@@ -442,33 +442,33 @@ public class NumberValue {
 
         decimal _decimal = this._decimal;
             int _columnCount = this._columnCount;
-        decimal value__decimal = value._decimal;
-            int value__columnCount = value._columnCount;
+        decimal valueDecimal = value._decimal;
+            int valueColumnCount = value._columnCount;
 
         bool isReturn;
 
         // Integer-digit counts are compared first. With equal counts, the digits are compared at a
         // common scale.
-        if(_decimal.ToString().Length - this._columnCount < value__decimal.ToString().Length - value__columnCount) {
+        if(_decimal.ToString().Length - this._columnCount < valueDecimal.ToString().Length - valueColumnCount) {
             isReturn = true;
-        } else if(_decimal.ToString().Length - this._columnCount > value__decimal.ToString().Length - value__columnCount) {
+        } else if(_decimal.ToString().Length - this._columnCount > valueDecimal.ToString().Length - valueColumnCount) {
             isReturn = false;
         } else { 
             // とりあえず桁数同じとき
 
             //ここでは、同じ縦位置にして比較する。
             // The side with fewer fractional digits is scaled up, so no digit is dropped.
-            if(_columnCount > value__columnCount) {
+            if(_columnCount > valueColumnCount) {
                 // 縦の大きさが食い違うので合わせる
-                value__decimal = value__decimal * NUM_LIST[Math.Abs(_columnCount - value__columnCount)]; 
-                value__columnCount = _columnCount;
-            } else if (_columnCount < value__columnCount) {
+                valueDecimal = valueDecimal * NUM_LIST[Math.Abs(_columnCount - valueColumnCount)]; 
+                valueColumnCount = _columnCount;
+            } else if (_columnCount < valueColumnCount) {
                 // 縦の大きさが食い違うので合わせる
-                _decimal = _decimal * NUM_LIST[Math.Abs(value__columnCount - _columnCount)]; 
-                _columnCount = value__columnCount;
+                _decimal = _decimal * NUM_LIST[Math.Abs(valueColumnCount - _columnCount)]; 
+                _columnCount = valueColumnCount;
             }
             
-            isReturn =  _decimal < value__decimal;
+            isReturn =  _decimal < valueDecimal;
         }
 
         return isReturn;

@@ -16,10 +16,10 @@ public class PlayerData : SingletonMonoBehaviour<PlayerData>, IData<PlayerDataMa
 
         //LevelupCostMultiple
         var _PK = new NumberValue (ConstGameData.CONSTDATA.PK);
-        var _lpk = new NumberValue (1f);
+        var _pc1Power = new NumberValue (1f);
         //PowerDoublingMultiplier
-        var _PKi = new NumberValue (1f);
-        var _pki = new NumberValue (1f);
+        var _pc3Power = new NumberValue (1f);
+        var _pc2Power = new NumberValue (1f);
         //psLP
         var _PC1 = new NumberValue (ConstGameData.CONSTDATA.PC1);
         var _PC2 = new NumberValue (ConstGameData.CONSTDATA.PC2);
@@ -43,30 +43,30 @@ public class PlayerData : SingletonMonoBehaviour<PlayerData>, IData<PlayerDataMa
 
             if (playerData._level <= 10)
             {
-                var _psLP = _lpk.Clone ();
+                var _psLP = _pc1Power.Clone ();
                 _psLP.Multiplied (_PC1);
-                _lpk = _psLP.Clone ();
+                _pc1Power = _psLP.Clone ();
                 _psLP.Multiplied (playerData._level);
 				playerData._levelUpCost = _psLP;
 
             }
             else if (playerData._level <= 100)
             {
-                var _psLP = _pki.Clone ();
+                var _psLP = _pc2Power.Clone ();
                 _psLP.Multiplied (_PC2);
-                _pki = _psLP.Clone ();
-                _psLP.Multiplied (_lpk);
+                _pc2Power = _psLP.Clone ();
+                _psLP.Multiplied (_pc1Power);
 				_psLP.Multiplied (playerData._level);
 				playerData._levelUpCost = _psLP;
 
             }
             else if (playerData._level >= 101)
             {
-                var _psLP = _PKi.Clone ();
+                var _psLP = _pc3Power.Clone ();
                 _psLP.Multiplied (_PC3);
-                _PKi = _psLP.Clone ();
-                _psLP.Multiplied (_pki);
-				_psLP.Multiplied (_lpk);
+                _pc3Power = _psLP.Clone ();
+                _psLP.Multiplied (_pc2Power);
+				_psLP.Multiplied (_pc1Power);
 				_psLP.Multiplied (playerData._level);
 				playerData._levelUpCost = _psLP;
             }
