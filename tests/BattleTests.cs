@@ -10,7 +10,7 @@ public class BattleTests
 	static GameManager Game { get { return GameManager.getInstance(); } }
 
 	[Fact]
-	public void J1_boot_builds_every_table_then_enters_battle() => Sandbox.Run(() =>
+	public void Boot_builds_every_table_then_enters_battle() => Sandbox.Run(() =>
 	{
 		Play.Start();
 		Play.Run(Host.Step);
@@ -32,7 +32,7 @@ public class BattleTests
 	});
 
 	[Fact]
-	public void J2_taps_kill_monsters_for_gold_and_the_stage_goes_on() => Sandbox.Run(() =>
+	public void Taps_kill_monsters_for_gold_and_the_stage_goes_on() => Sandbox.Run(() =>
 	{
 		Play.Battle();
 		int monster = GameManager._enemyStatus._id;
@@ -53,7 +53,7 @@ public class BattleTests
 	});
 
 	[Fact]
-	public void J2_unlocked_allies_deal_dps_and_throw() => Sandbox.Run(() =>
+	public void Unlocked_allies_deal_dps_and_throw() => Sandbox.Run(() =>
 	{
 		Play.Battle();
 		Game.DebugAddGold();
@@ -71,7 +71,7 @@ public class BattleTests
 	});
 
 	[Fact]
-	public void J3_boss_times_out_retries_and_drops_a_chest() => Sandbox.Run(() =>
+	public void Boss_times_out_retries_and_drops_a_chest() => Sandbox.Run(() =>
 	{
 		Play.Battle();
 		Play.TapUntil(() => GameManager._enemyStatus._zakoCount == 11);
@@ -105,7 +105,7 @@ public class BattleTests
 	});
 
 	[Fact]
-	public void J3_chest_five_brings_the_stage_weapon() => Sandbox.Run(() =>
+	public void Chest_five_brings_the_stage_weapon() => Sandbox.Run(() =>
 	{
 		Play.Battle();
 		Game.InitPlayerData(100);
@@ -132,7 +132,7 @@ public class BattleTests
 	});
 
 	[Fact]
-	public void J3_a_boss_whose_chest_draw_misses_drops_none() => Sandbox.Run(() =>
+	public void A_boss_whose_chest_draw_misses_drops_none() => Sandbox.Run(() =>
 	{
 		Play.Battle();
 		for (int i = 1; i <= 6; i++) ConstGameData.getInstance().constdata.setData("TB" + i, "0");
@@ -144,7 +144,7 @@ public class BattleTests
 	});
 
 	[Fact]
-	public void J13_story_panel_and_one_tab_at_a_time() => Sandbox.Run(() =>
+	public void Story_panel_and_one_tab_at_a_time() => Sandbox.Run(() =>
 	{
 		Play.Battle();
 		Assert.Equal("Lyric-1", Play.Shown("Story/Lyric"));
@@ -167,7 +167,7 @@ public class BattleTests
 	});
 
 	[Fact]
-	public void J14_tutorials_show_once_in_turn_and_pause_the_game() => Sandbox.Run(() =>
+	public void Tutorials_show_once_in_turn_and_pause_the_game() => Sandbox.Run(() =>
 	{
 		Play.Start();
 		Play.Run(1f);
@@ -192,7 +192,7 @@ public class BattleTests
 	});
 
 	[Fact]
-	public void J18_a_restart_carries_on_from_the_save()
+	public void A_restart_carries_on_from_the_save()
 	{
 		Sandbox.Run(() =>
 		{
@@ -213,7 +213,7 @@ public class BattleTests
 	}
 
 	[Fact]
-	public void J18_time_away_pays_offline_gold_and_runs_down_cooldowns() => Sandbox.Run(() =>
+	public void Time_away_pays_offline_gold_and_runs_down_cooldowns() => Sandbox.Run(() =>
 	{
 		Play.Battle();
 		GameManager._systemStatus._gold.Plus(new NumberValue(1000000f));
@@ -239,7 +239,7 @@ public class BattleTests
 	});
 
 	[Fact]
-	public void J18_suspend_is_saved_every_30_s_no_frame_runs_while_paused_and_a_boss_fight_retreats_on_resume() => Sandbox.Run(() =>
+	public void Suspend_is_saved_every_30_s_no_frame_runs_while_paused_and_a_boss_fight_retreats_on_resume() => Sandbox.Run(() =>
 	{
 		Play.Battle();
 		PlayerPrefs.DeleteAll();
@@ -258,7 +258,7 @@ public class BattleTests
 	});
 
 	[Fact]
-	public void J19_output_file_appends_the_stage_table() => Sandbox.Run(() =>
+	public void Output_file_appends_the_stage_table() => Sandbox.Run(() =>
 	{
 		string file = Path.Combine(Application.dataPath, "TestFile", "02_敵ステータス情報.csv");
 		int before = File.Exists(file) ? File.ReadAllLines(file).Length : 0;

@@ -11,7 +11,7 @@ public class MenuTests
 	static GameManager Game { get { return GameManager.getInstance(); } }
 
 	[Fact]
-	public void J9_purchases_answer_unpaid_and_restore_syncs_paid_items() => Sandbox.Run(() =>
+	public void Purchases_answer_unpaid_and_restore_syncs_paid_items() => Sandbox.Run(() =>
 	{
 		Play.Battle();
 		Play.Do("click ShopTab", "wait 0.1");
@@ -35,7 +35,7 @@ public class MenuTests
 	});
 
 	[Fact]
-	public void J11_settings_mute_sound_switch_language_and_open_windows() => Sandbox.Run(() =>
+	public void Settings_mute_sound_switch_language_and_open_windows() => Sandbox.Run(() =>
 	{
 		Play.Battle();
 		Play.Do("click SettingButton", "click BgmOn", "click SeOn");
@@ -63,7 +63,7 @@ public class MenuTests
 	});
 
 	[Fact]
-	public void J12_records_show_13_rows_from_the_play_record() => Sandbox.Run(() =>
+	public void Records_show_13_rows_from_the_play_record() => Sandbox.Run(() =>
 	{
 		Play.Battle();
 		Play.TapUntil(() => GameManager._enemyStatus._zakoCount == 3);
@@ -95,19 +95,19 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void J17_leaderboard_on_android_goes_to_play_games() => Sandbox.Run(() =>
+	public void Leaderboard_on_android_goes_to_play_games() => Sandbox.Run(() =>
 	{
 		Assert.Contains("Leaderboard YOUR_PLAY_LEADERBOARD_ID: 1", Leaderboard("Android"));
 	});
 
 	[Fact]
-	public void J17_leaderboard_elsewhere_goes_to_game_center() => Sandbox.Run(() =>
+	public void Leaderboard_elsewhere_goes_to_game_center() => Sandbox.Run(() =>
 	{
 		Assert.Contains("Leaderboard YOUR_GAMECENTER_LEADERBOARD_ID: 1", Leaderboard("IPhonePlayer"));
 	});
 
 	[Fact]
-	public void J20_debug_buttons() => Sandbox.Run(() =>
+	public void Debug_buttons() => Sandbox.Run(() =>
 	{
 		Play.Battle();
 		Play.Do("click DebugLevelUp", "click DebugSkillA", "click DebugSkillA", "click DebugAddOrb");

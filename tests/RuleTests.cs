@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The rules the jobs rest on: numbers, constants, lottery, save data.</summary>
+/// <summary>The rules the game rests on: numbers, constants, lottery, save data.</summary>
 public class RuleTests
 {
 	[Fact]

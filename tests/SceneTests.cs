@@ -14,7 +14,7 @@ public class SceneTests
 	}
 
 	[Fact]
-	public void J10_town_pays_medals_row_by_row_then_back_to_battle() => Sandbox.Run(() =>
+	public void Town_pays_medals_row_by_row_then_back_to_battle() => Sandbox.Run(() =>
 	{
 		Play.Battle();
 		Play.TapUntil(() => GameManager._enemyStatus._zakoCount == 3);
@@ -102,7 +102,7 @@ public class SceneTests
 	});
 
 	[Fact]
-	public void J15_the_stage_300_boss_leads_to_the_ending() => Sandbox.Run(() =>
+	public void The_stage_300_boss_leads_to_the_ending() => Sandbox.Run(() =>
 	{
 		Play.Battle();
 		Game.InitPlayerData(5000);
@@ -121,7 +121,7 @@ public class SceneTests
 	});
 
 	[Fact]
-	public void J16_manual_and_staff_scenes_go_back_to_battle() => Sandbox.Run(() =>
+	public void Manual_and_staff_scenes_go_back_to_battle() => Sandbox.Run(() =>
 	{
 		Play.Battle();
 		Play.Do("click ManualSceneButton", "wait 0.5");
@@ -141,7 +141,7 @@ public class SceneTests
 	});
 
 	[Fact]
-	public void J21_screen_helpers_sample() => Sandbox.Run(() =>
+	public void Screen_helpers_sample() => Sandbox.Run(() =>
 	{
 		Play.Start("Samples");
 		Play.Run(0.1f);
@@ -154,7 +154,7 @@ public class SceneTests
 	});
 
 	[Fact]
-	public void J22_public_calls() => Sandbox.Run(() =>
+	public void Public_calls() => Sandbox.Run(() =>
 	{
 		Play.Battle();
 		NumberValue drop = GameManager._enemyStatus._stageMaster._drop;

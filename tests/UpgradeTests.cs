@@ -13,7 +13,7 @@ public class UpgradeTests
 	static void Gold(float amount) { GameManager._systemStatus._gold.Plus(new NumberValue(amount)); Game.UpdateStatus(); }
 
 	[Fact]
-	public void J4_player_level_up_spends_gold_while_affordable() => Sandbox.Run(() =>
+	public void Player_level_up_spends_gold_while_affordable() => Sandbox.Run(() =>
 	{
 		Play.Battle();
 		Play.Do("click SkillTab", "wait 0.1");
@@ -32,7 +32,7 @@ public class UpgradeTests
 	});
 
 	[Fact]
-	public void J5_skills_unlock_at_their_level_and_play_from_their_buttons() => Sandbox.Run(() =>
+	public void Skills_unlock_at_their_level_and_play_from_their_buttons() => Sandbox.Run(() =>
 	{
 		Play.Battle();
 		Play.Do("click SkillTab", "wait 0.1");
@@ -96,7 +96,7 @@ public class UpgradeTests
 	});
 
 	[Fact]
-	public void J6_allies_join_by_stage_then_level_and_learn_abilities() => Sandbox.Run(() =>
+	public void Allies_join_by_stage_then_level_and_learn_abilities() => Sandbox.Run(() =>
 	{
 		Play.Battle();
 		Gold(1e9f);
@@ -177,7 +177,7 @@ public class UpgradeTests
 	});
 
 	[Fact]
-	public void J7_weapon_level_follows_material() => Sandbox.Run(() =>
+	public void Weapon_level_follows_material() => Sandbox.Run(() =>
 	{
 		Play.Battle();
 		Play.Do("click WeaponTab", "wait 0.1");
@@ -209,7 +209,7 @@ public class UpgradeTests
 	});
 
 	[Fact]
-	public void J8_orbs_unlock_and_level_for_medals_and_add_their_bonuses() => Sandbox.Run(() =>
+	public void Orbs_unlock_and_level_for_medals_and_add_their_bonuses() => Sandbox.Run(() =>
 	{
 		Play.Battle();
 		Play.Do("click OrbTab", "wait 0.1");
