@@ -59,11 +59,11 @@ public class AllyData : SingletonMonoBehaviour<AllyData>, IData<AllyDataMaster>
         {
             // The AS1 to AS20 constants are read by offset from AS1, so this relies on AS2 to AS20
             // following AS1 in the CONSTDATA enum.
-            int id = (int)ConstGameData.CONSTDATA.AS1 + i - 1;
-            long v = SingletonMonoBehaviour<ConstGameData>.getInstance().GetValue((ConstGameData.CONSTDATA)id);
+            ConstGameData.CONSTDATA unlockStageKey = ConstGameData.CONSTDATA.AS1 + i - 1;
+            long v = SingletonMonoBehaviour<ConstGameData>.getInstance().GetValue(unlockStageKey);
             // Scales the stored value down by the magnification divisor to get a key into the base
             // power table; that key must fall between 1 and 1000.
-            int ID = (int)v / (int)NumberValue.NUM_LIST[SingletonMonoBehaviour<ConstGameData>.getInstance().constdata.magnification];
+            int unlockStage = (int)v / (int)NumberValue.NUM_LIST[SingletonMonoBehaviour<ConstGameData>.getInstance().constdata.magnification];
 
             AllyDataMaster master = new AllyDataMaster();
             // The level-0 row always gets _index 0 and _unlockAbilityCost is left null, so these
@@ -72,7 +72,7 @@ public class AllyData : SingletonMonoBehaviour<AllyData>, IData<AllyDataMaster>
             master._id = i;
 
             master._level = 0;
-            master._basePower = baseAllyValuesList[ID].Clone();
+            master._basePower = baseAllyValuesList[unlockStage].Clone();
             master._power = new NumberValue(0f);
             master._levelUpCost = sumValues[master._level].Clone();
             master._levelUpCost.Multiplied(master._basePower);
@@ -85,11 +85,11 @@ public class AllyData : SingletonMonoBehaviour<AllyData>, IData<AllyDataMaster>
                 childMaster._id = i;
 
                 childMaster._level = j;
-                // The key checked here is the ally number 1 to 20, not ID, so the branch is always
-                // taken; the power itself is looked up by ID.
+                // The key checked here is the ally number 1 to 20, not unlockStage, so the branch is
+                // always taken; the power itself is looked up by unlockStage.
                 if (baseAllyValuesList.ContainsKey(childMaster._id))
                 {
-                    childMaster._basePower = baseAllyValuesList[ID].Clone();
+                    childMaster._basePower = baseAllyValuesList[unlockStage].Clone();
                 }
                 childMaster._power = GetAllyPoint(childMaster._basePower, childMaster._level, allyValue5, allyValue10, allyValue35);
                 childMaster._levelUpCost = sumValues[childMaster._level].Clone();

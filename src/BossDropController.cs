@@ -295,17 +295,17 @@ public class BossDropController : MonoBehaviour
 
         // Particle choice: rewards 1 and 2 use entry 0, reward 3 uses entry 1, rewards 4 and 5 use
         // entry 2.
-        int _i = 0;
+        int particleIndex = 0;
         if (this.Reward >= 3)
         {
-            _i = 1;
+            particleIndex = 1;
         }
         if (this.Reward >= 4)
         {
-            _i = 2;
+            particleIndex = 2;
         }
         
-        GameObject gobj = Instantiate(this.ParticleMaterialList[_i]);
+        GameObject gobj = Instantiate(this.ParticleMaterialList[particleIndex]);
         var pos = this.image.rectTransform.position;
         // z is the distance in front of the effect camera. ScreenToWorldPoint with z 0 would
         // return the camera's own position.
