@@ -467,8 +467,8 @@ public class BattleManager : Singleton<BattleManager>
 	}
 
 	/// <summary>
-	/// Hits n times, interval seconds apart, at one touch position. It stops early on a kill, or if the monster
-	/// is gone or moving in again.
+	/// Hits n times, interval seconds apart, at one touch position. It stops early on a kill, or if
+	/// the monster is gone or moving in again.
 	/// </summary>
 	private IEnumerator Attack(int n, float interval = 0.2f)
 	{
